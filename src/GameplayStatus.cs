@@ -329,7 +329,7 @@ public class GameplayStatus : MonoBehaviour
 
 	}
 	
-	public void SendGameplayMessage(GAMEPLAYMESSAGES iMessage,StateArgment iArgment)
+	public void SendGameplayMessage(GAMEPLAYMESSAGES iMessage,StateArgment iArgment = null)
 	{
 
 		Utils.Log("ChangeState Request: " + iMessage);

@@ -1,0 +1,56 @@
+// Test helpers: a fresh data folder per test, the host started on it, and reading what it printed.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class Game : IDisposable
+{
+	public readonly string DataPath = Path.Combine(Path.GetTempPath(), "program-test-" + Guid.NewGuid().ToString("N"));
+	public GameHost Host;
+
+	public Game()
+	{
+		Directory.CreateDirectory(DataPath);
+		Environment.SetEnvironmentVariable("PROGRAM_DATA_PATH", DataPath);
+		Restart();
+	}
+
+	/** A new start of the host on the same saved data. */
+	public GameHost Restart()
+	{
+		Host = new GameHost();
+		return Host;
+	}
+
+	public void Run(params string[] iCommands) { Host.Run(iCommands); }
+
+	/** Runs frames until the scene is loaded, at most iMaxSeconds of game. */
+	public void RunUntilScene(string iScene, float iMaxSeconds = 30)
+	{
+		for (int i = 0; i < iMaxSeconds * 30 && Application.loadedLevelName != iScene; i++) Host.Frames(1);
+		Assert.Equal(iScene, Application.loadedLevelName);
+	}
+
+	/** What was printed from line iFrom on. */
+	public string Printed(int iFrom = 0) { return string.Join("\n", Host.Output.Skip(iFrom)); }
+
+	/** The show command's lines, as a person would read them. */
+	public string Shown()
+	{
+		int n = Host.Output.Count;
+		Host.Show();
+		return Printed(n);
+	}
+
+	public void NoErrors() { Assert.Empty(Player.Errors); }
+
+	public void Dispose()
+	{
+		Environment.SetEnvironmentVariable("PROGRAM_DATA_PATH", null);
+		try { Directory.Delete(DataPath, true); } catch (IOException) { }
+	}
+}
