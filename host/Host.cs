@@ -30,8 +30,18 @@ public class GameHost
 		{
 			foreach (System.Reflection.FieldInfo f in t.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
 				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-			if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+			if (t.TypeInitializer != null) RunTypeInitializer(t.TypeInitializer);
 		}
+	}
+
+	/** Runs a static constructor again: reflection's Invoke skips one that has already run. */
+	private static void RunTypeInitializer(System.Reflection.ConstructorInfo iInitializer)
+	{
+		System.Reflection.Emit.DynamicMethod dm = new System.Reflection.Emit.DynamicMethod("cctor", null, Type.EmptyTypes, iInitializer.Module, true);
+		System.Reflection.Emit.ILGenerator il = dm.GetILGenerator();
+		il.Emit(System.Reflection.Emit.OpCodes.Call, iInitializer);
+		il.Emit(System.Reflection.Emit.OpCodes.Ret);
+		((Action)dm.CreateDelegate(typeof(Action)))();
 	}
 
 	public void Print(string iLine)
@@ -63,7 +73,7 @@ public class GameHost
 			case "click":
 				GameObject go = GameObject.Find(sRest);
 				if (go == null) Print("[refused] " + sRest + " is not active");
-				else if (!UIButton.Click(go)) Print("[refused] " + sRest + " has no button");
+				else if (!Clicked(go)) Print("[refused] " + sRest + " has no button");
 				else Frames(1);
 				break;
 			case "touch": Input.SetTouch(new Vector2(F(a[1]), F(a[2]))); break;
@@ -79,12 +89,21 @@ public class GameHost
 			case "show": Show(); break;
 			case "where":
 				GameObject w = GameObject.Find(sRest);
-				Print(w == null ? "[refused] " + sRest + " is not active" : sRest + " at " + w.transform.position);
+				Print(w == null ? "[refused] " + sRest + " is not active" : sRest + " at " + w.transform.position + " rotation " + w.transform.eulerAngles + (w.animation == null ? "" : " clip " + w.animation.Playing)
+					+ (w.renderer == null ? "" : " materials " + string.Join(", ", w.renderer.materials.Select(m => m + " " + m.color + " offset " + m.mainTextureOffset)))
+					+ (w.camera == null ? "" : string.Format(CultureInfo.InvariantCulture, " rect ({0:F2}, {1:F2}, {2:F2}, {3:F2})", w.camera.rect.x, w.camera.rect.y, w.camera.rect.width, w.camera.rect.height)));
 				break;
 			case "quit": return false;
 			default: Print("[refused] unknown command: " + a[0]); break;
 		}
 		return true;
+	}
+
+	/** An NGUI click; as in Unity, an exception in its handler is logged and the game goes on. */
+	private static bool Clicked(GameObject iObject)
+	{
+		try { return UIButton.Click(iObject); }
+		catch (Exception e) { Player.Errors.Add(e); Player.Print("[exception] " + e); return true; }
 	}
 
 	private static float F(string iText) { return float.Parse(iText, CultureInfo.InvariantCulture); }
@@ -97,12 +116,28 @@ public class GameHost
 		{
 			UILabel l = go.GetComponent<UILabel>();
 			UISprite s = go.GetComponent<UISprite>();
-			if (l != null && l.enabled) Print("  " + go.name + ": \"" + l.text + "\"");
-			else if (s != null && s.enabled) Print("  " + go.name + ": [" + s.spriteName + "]");
+			string sName = ShownName(go);
+			if (l != null && l.enabled) Print("  " + sName + ": \"" + l.text + "\"");
+			else if (s != null && s.enabled) Print("  " + sName + ": [" + s.spriteName + "]" + (s.color == Color.white ? "" : " " + s.color));
 		}
+		foreach (AudioSource a in Player.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<AudioSource>()))
+			Print("  audio " + a.name + ": " + (a.clip == null ? "-" : a.clip.name) + " volume " + a.volume.ToString(CultureInfo.InvariantCulture) + (a.isPlaying ? " playing" : ""));
 		foreach (string d in GUI.Drawn) Print("  gui: " + d);
 		GoogleMobileAdBanner b = GoogleMobileAd.Banners.LastOrDefault();
 		Print("  banner: " + (b == null ? "none" : b.IsShown ? "shown" : "hidden"));
+	}
+
+	/** The object's name, led by as many parents as it takes to tell it from other active objects (as click and where take it). */
+	private static string ShownName(GameObject iObject)
+	{
+		List<Transform> lOthers = Player.Objects.Where(g => g != iObject && g.activeInHierarchy && g.name == iObject.name).Select(g => g.transform).ToList();
+		string sName = iObject.name;
+		for (Transform t = iObject.transform.parent; lOthers.Count > 0 && t != null; t = t.parent)
+		{
+			sName = t.name + "/" + sName;
+			lOthers = lOthers.Select(o => o.parent).Where(o => o != null && o.name == t.name).ToList();
+		}
+		return sName;
 	}
 
 	public static void Main(string[] iArgs)

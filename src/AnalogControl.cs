@@ -107,7 +107,12 @@ public class AnalogControl : MonoBehaviour {
 		// Set the game controller
 		//---------------------------------------
 		
-		m_gcGameController = new TouchScreenGameController();
+		if (StaticGameSettings.ControllerType == IGameController.CONTROLLERTYPE.CT_MOUSETOUCH)
+			m_gcGameController = new MouseTouchGameController();
+		else if (StaticGameSettings.ControllerType == IGameController.CONTROLLERTYPE.CT_GAMEPADCONTROLLER)
+			m_gcGameController = new GamePadGameController();
+		else
+			m_gcGameController = new TouchScreenGameController();
 		
 		m_gcGameController.SetAnalogRectsTouch(m_rectCircleBig, m_rectCircleSmall, m_rectCircleBig, m_rectCircleSmall, m_rectAttackButton);
 		m_gcGameController.AnalogMaxLenght = maxlenght;

@@ -314,7 +314,10 @@ public class GameplayStatus : MonoBehaviour
 				if(fDistance < 3.0f)
 				{
 					malus.SetActive(false);
-					this.SendGameplayMessage(GAMEPLAYMESSAGES.GPM_ALLARM, null);
+					// l'allarme porta il nome di chi lo dà, come quello dei nemici: chi lo riceve lo legge
+					StateArgment aMalus = new StateArgment();
+					aMalus.AddArgment(malus.name);
+					this.SendGameplayMessage(GAMEPLAYMESSAGES.GPM_ALLARM, aMalus);
 				}
 			}
 		}
@@ -331,7 +334,7 @@ public class GameplayStatus : MonoBehaviour
 	
 	public void SendGameplayMessage(GAMEPLAYMESSAGES iMessage,StateArgment iArgment = null)
 	{
-
+		if (m_bPaused && iMessage != GAMEPLAYMESSAGES.GPM_GAMEPAUSE_OFF) return;
 		Utils.Log("ChangeState Request: " + iMessage);
 
 		switch(iMessage)

@@ -10,6 +10,7 @@ public class PowerUp : ISubjectObserver
     private bool m_bAlreadySent;
 	private float m_fCurrentPowerUpBonusTime;
 	public float m_fPowerUpTime = 5.0f;
+	public float m_fPowerUpPerc = 50.0f; // percentuale di velocità o silenzio, come la mandano gli slot
 	private GameObject m_goProtagonist;
 	private GameplayStatus m_cGameplayStatus;
 	private StateArgment m_sStateArgment = new StateArgment();
@@ -27,6 +28,7 @@ public class PowerUp : ISubjectObserver
 			Debug.LogError("Protagonista non inserito nel livello!");
 
 		m_sStateArgment.AddArgment(this.name);
+		m_sStateArgment.AddArgment(m_fPowerUpPerc.ToString()); // i gestori la leggono in Argments[1]
 
         m_GPAboutToEnd = GameplayStatus.GAMEPLAYMESSAGES.GPM_POWERUPABOUTTOEND;
 	}
@@ -51,7 +53,7 @@ public class PowerUp : ISubjectObserver
 	{
 		float fDistance = (this.transform.position - m_goProtagonist.transform.position).sqrMagnitude;
 		
-		if(fDistance < 3.0f)
+		if(fDistance < 3.0f && this.GetComponent<TakeableObjectAnimation>().CanTake()) // finito, non si riprende
 		{			
 			m_cGameplayStatus.SendGameplayMessage(m_GPMTaken,m_sStateArgment);
 			m_fCurrentPowerUpBonusTime = Time.time + m_fPowerUpTime;

@@ -2,9 +2,9 @@ using UnityEngine;
 
 public class PowerUpManager : ISubjectObserver
 {
-	private UILabel m_uiSlotLabel1;
-	private UILabel m_uiSlotLabel2;
-	private UILabel m_uiSlotLabel3;
+	public UILabel m_uiSlotLabel1;
+	public UILabel m_uiSlotLabel2;
+	public UILabel m_uiSlotLabel3;
 
 	private PowerUpTimeManager m_puTimeMgr1;
 	private PowerUpTimeManager m_puTimeMgr2;
@@ -119,19 +119,19 @@ public class PowerUpManager : ISubjectObserver
 			SlotPowerUp slot = null;
 			bool bValidSlot = false;
 			
-			if(m_bPowerUpStarted1 == false && iSlot.GetComponent<SlotObjectSelection>().m_enSlot == SlotObjectSelection.SLOTNUM.SLOT_1)
+			if(m_bPowerUpStarted1 == false && !BuyableObjectsFactory.Slot1.IsEmpty && iSlot.GetComponent<SlotObjectSelection>().m_enSlot == SlotObjectSelection.SLOTNUM.SLOT_1)
 			{
 				slot = BuyableObjectsFactory.Slot1;
 				slot.IsActive = true;
 				bValidSlot = true;
 			}
-			else if(m_bPowerUpStarted2 == false && iSlot.GetComponent<SlotObjectSelection>().m_enSlot == SlotObjectSelection.SLOTNUM.SLOT_2)
+			else if(m_bPowerUpStarted2 == false && !BuyableObjectsFactory.Slot2.IsEmpty && iSlot.GetComponent<SlotObjectSelection>().m_enSlot == SlotObjectSelection.SLOTNUM.SLOT_2)
 			{
 				slot = BuyableObjectsFactory.Slot2;
 				slot.IsActive = true;
 				bValidSlot = true;
 			}
-			else if(m_bPowerUpStarted3 == false && iSlot.GetComponent<SlotObjectSelection>().m_enSlot == SlotObjectSelection.SLOTNUM.SLOT_3)
+			else if(m_bPowerUpStarted3 == false && !BuyableObjectsFactory.Slot3.IsEmpty && iSlot.GetComponent<SlotObjectSelection>().m_enSlot == SlotObjectSelection.SLOTNUM.SLOT_3)
 			{
 				slot = BuyableObjectsFactory.Slot3;
 				slot.IsActive = true;

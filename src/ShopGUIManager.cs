@@ -351,6 +351,7 @@ public class ShopGUIManager : MonoBehaviour
 
         NGUITools.SetActive(m_goWindowsMessage, false);
 
+        UserPropertiesManager.SaveUserPropertiesOnFile();
         BuyableObjectsFactory.SavePowerUpSlotOnFile();
     }
 

@@ -56,6 +56,7 @@ public class SpikeTrapBehaviour : ISubjectObserver {
 				
 				if (vPlayerPos.x < vMax.x && vPlayerPos.x > vMin.x && vPlayerPos.z < vMax.z && vPlayerPos.z > vMin.z)
 				{
+					m_goSpikeNode.transform.localPosition = m_vSpikeOnPos; // disabilitata qui, FixedUpdate non le alzerebbe più
 					m_cGameplayStatus.SendGameplayMessage(GameplayStatus.GAMEPLAYMESSAGES.GPM_SPIKEHITPLAYER);
 					enabled = false;
 				}

@@ -8,7 +8,7 @@ public static class StaticGameSettings
 	/// <summary>
 	/// Rappresent the actual type of game controller (PC or MOBILE)
 	/// </summary>
-	static public IGameController.CONTROLLERTYPE ControllerType;
+	static public IGameController.CONTROLLERTYPE ControllerType = IGameController.CONTROLLERTYPE.CT_TOUCHDEVICE;
 	/// <summary>
 	/// Hard mode active?
 	/// </summary>

@@ -78,7 +78,9 @@ public class TakeableObjectAnimation : MonoBehaviour
 			m_enCurrentState = TAKEABLEOBJECTSTATE.TO_DISABLED;
 			break;
 		case TAKEABLEOBJECTSTATE.TO_DISABLED:
-			active = false;
+			// un power-up resta attivo, perché PowerUp ne conti la fine: si nasconde soltanto
+			if (m_enType == TAKEABLETYPE.TT_POWERUP) foreach (Renderer r in GetComponentsInChildren<Renderer>()) r.enabled = false;
+			else active = false;
 			enabled = false;
 			break;
 		}

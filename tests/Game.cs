@@ -35,6 +35,17 @@ public class Game : IDisposable
 		Assert.Equal(iScene, Application.loadedLevelName);
 	}
 
+	/** Through the story (a tap), the data loading and the main menu into level iName by the loading screen; its first frame run. */
+	public void StartLevel(string iName)
+	{
+		RunUntilScene("PresentationIntroStoryScreen");
+		Run("touch 400 300", "frames 1", "untouch");
+		RunUntilScene("MainMenuScreen");
+		GUILoadingBehaviour.GoToScene(iName, false);
+		RunUntilScene(iName);
+		Host.Frames(1);
+	}
+
 	/** What was printed from line iFrom on. */
 	public string Printed(int iFrom = 0) { return string.Join("\n", Host.Output.Skip(iFrom)); }
 

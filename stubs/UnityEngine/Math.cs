@@ -259,7 +259,7 @@ namespace UnityEngine
 				tMin = Math.Max(tMin, t1); tMax = Math.Min(tMax, t2);
 				if (tMin > tMax) return false;
 			}
-			if (tMin < 0) return false; // il raggio parte dentro il box: come Unity, nessun colpo
+			if (tMin <= 0) return false; // il raggio parte dentro il box (o sul bordo): come Unity, nessun colpo
 			oDistance = tMin;
 			return true;
 		}
