@@ -160,6 +160,7 @@ public class AnalogControl : MonoBehaviour {
 	
 	private void GUIDrawAttackButton()
     {
-		GUI.DrawTexture(m_gcGameController.AttackButton, ControllerResourcesLoader.m_guiAttackButton);
+		if (m_gcGameController.DrawAttackButton) // l'allarme lo nasconde
+			GUI.DrawTexture(m_gcGameController.AttackButton, ControllerResourcesLoader.m_guiAttackButton);
 	}
 }

@@ -67,6 +67,7 @@ public class HearProtagonistAIBehaviour : SubjectAIObjserver {
                     m_fRange = m_fRange - ((silenceLevel / 100) * m_fRange);
                     break;
                 case GameplayStatus.GAMEPLAYMESSAGES.GPM_POWERUPSILENCEEND:
+                    m_fRange = m_fOriginalRange; // finito il silenzio, si torna a sentire come prima
                     this.enabled = true;
                     break;
                 case GameplayStatus.GAMEPLAYMESSAGES.GPM_POWERUPSPEEDEND:

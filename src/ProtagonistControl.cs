@@ -203,7 +203,7 @@ public class ProtagonistControl : MonoBehaviour
 			m_fSpeed = m_fSpeedSneak * m_fSpeedMoltiplicator;
 			m_cProtagonistState.SendProtagonistStateMessage(ProtagonistState.MESSAGE_TYPE.MT_ACTIONBUTTONPRESSED, ProtagonistState.ACTIONTYPE.AT_SNEAK);
 		}
-		else if(m_cAnalogControl.LeftAnalogControlStatus == IGameController.ANALOGCONTROLSTATUS.ASS_BUTTONPRESSED || Input.GetKeyDown(KeyCode.A))
+		else if((m_cAnalogControl.LeftAnalogControlStatus == IGameController.ANALOGCONTROLSTATUS.ASS_BUTTONPRESSED || Input.GetKeyDown(KeyCode.A)) && m_bCanAttack)
 		{
 			m_fSpeed = m_fSpeedSneak * m_fSpeedMoltiplicator;
 			m_cProtagonistState.SendProtagonistStateMessage(ProtagonistState.MESSAGE_TYPE.MT_ACTIONBUTTONPRESSED, ProtagonistState.ACTIONTYPE.AT_ATTACK);

@@ -19,7 +19,8 @@ public class WarningGameState : IGameState
 		Utils.Log("WarningGameState::Init()");
 		m_fTimeToReach = Time.time + m_fDuration;
 		m_bAlreadySent = false;
-		m_asStateArgment = iArgment;
+		// rientrando nello stato per un messaggio senza argomenti (pozzanghera, urlo...) resta la guardia che ha sentito
+		if(iArgment != null) m_asStateArgment = iArgment;
 		m_cInGameGUISystem.ShowWarningGUI(true);
 	}
 	public override void UpdateState()
