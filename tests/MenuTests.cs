@@ -206,7 +206,7 @@ public class MenuTests
 		ToLevels(g);
 		g.Run("click WorldButton", "click LevelSlot2", "click PlayLevelButton");
 		g.RunUntilScene("TrapsLevel", 1);
-		Assert.NotNull(Object.FindObjectOfType<GameplayStatus>());
+		Assert.NotNull(GameObject.Find("Level").GetComponent<GameplayStatus>());
 	}
 
 	[Fact]

@@ -38,7 +38,6 @@ namespace UnityEngine
 		public bool enabled = true;
 		public Material[] materials = { new Material { name = "Default" } };
 		public Material material { get { return materials[0]; } set { materials[0] = value; } }
-		public Material sharedMaterial { get { return materials[0]; } set { materials[0] = value; } }
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
 
@@ -131,11 +130,9 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1;
 		public bool loop;
-		public bool mute;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = clip != null; }
 		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip iClip) { }
 	}
 
 	public class ParticleSystem : Component

@@ -75,7 +75,6 @@ namespace UnityEngine
 				default: return new TextAsset(File.ReadAllText(sFile)) { name = Path.GetFileName(iPath) };
 			}
 		}
-		public static T Load<T>(string iPath) where T : Object { return Load(iPath) as T; }
 	}
 
 	public static class PlayerPrefs
@@ -106,21 +105,17 @@ namespace UnityEngine
 		public static void Save() { File.WriteAllLines(FilePath, Values.Select(kv => kv.Key + "=" + kv.Value)); }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
-		public TouchPhase phase;
 	}
 
-	public enum KeyCode { None, A, B, Space, Escape }
+	public enum KeyCode { None, A, B }
 
 	public static class Input
 	{
 		private static Vector3 s_vMouse;
-		private static bool s_bMouse, s_bMouseBefore, s_bMouseHost, s_bTouchHost, s_bTouchBefore;
+		private static bool s_bMouse, s_bMouseBefore, s_bMouseHost, s_bTouchHost;
 		private static Vector2 s_vTouch;
 		private static readonly HashSet<KeyCode> s_hKeysHeld = new HashSet<KeyCode>(), s_hKeysDown = new HashSet<KeyCode>();
 		private static readonly HashSet<string> s_hButtonsDown = new HashSet<string>();
@@ -135,7 +130,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			s_bMouse = s_bMouseBefore = s_bMouseHost = s_bTouchHost = s_bTouchBefore = false;
+			s_bMouse = s_bMouseBefore = s_bMouseHost = s_bTouchHost = false;
 			s_hKeysHeld.Clear(); s_hKeysDown.Clear(); s_hButtonsDown.Clear(); s_dAxes.Clear();
 		}
 		internal static void BeginFrame()
@@ -148,7 +143,6 @@ namespace UnityEngine
 		internal static void EndFrame()
 		{
 			s_bMouseBefore = s_bMouse;
-			s_bTouchBefore = s_bTouchHost;
 			s_hKeysHeld.Clear(); s_hKeysDown.Clear(); s_hButtonsDown.Clear();
 		}
 
@@ -162,7 +156,7 @@ namespace UnityEngine
 			get
 			{
 				if (!s_bTouchHost) return new Touch[0];
-				return new[] { new Touch { fingerId = 0, position = s_vTouch, phase = s_bTouchBefore ? TouchPhase.Stationary : TouchPhase.Began } };
+				return new[] { new Touch { position = s_vTouch } };
 			}
 		}
 		public static bool GetKey(KeyCode iKey) { return s_hKeysHeld.Contains(iKey); }

@@ -18,7 +18,6 @@ namespace UnityEngine
 			GameObject go = iObject as GameObject ?? (iObject as Component)?.gameObject;
 			if (go != null) go.transform.root.gameObject.m_bKeep = true;
 		}
-		public static T FindObjectOfType<T>() where T : Object { return Player.Live().SelectMany(g => g.m_lComponents).OfType<T>().FirstOrDefault(); }
 
 		private static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_bDestroyed; }
 		public static bool operator ==(Object a, Object b)
@@ -52,7 +51,6 @@ namespace UnityEngine
 
 		public Transform transform { get { return (Transform)m_lComponents[0]; } }
 		public GameObject gameObject { get { return this; } }
-		public bool activeSelf { get { return m_bActiveSelf; } }
 		public bool activeInHierarchy { get { return m_bActiveSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		[Obsolete] public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
@@ -74,10 +72,7 @@ namespace UnityEngine
 		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public T GetComponent<T>() where T : class { return m_lComponents.Where(c => !c.m_bDestroyed).OfType<T>().FirstOrDefault(); }
-		public Component GetComponent(Type iType) { return m_lComponents.FirstOrDefault(c => !c.m_bDestroyed && iType.IsInstanceOfType(c)); }
 		public T[] GetComponents<T>() where T : class { return m_lComponents.Where(c => !c.m_bDestroyed).OfType<T>().ToArray(); }
-		public T GetComponentInChildren<T>() where T : class { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
-		public T[] GetComponentsInChildren<T>() where T : class { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool iIncludeInactive) where T : class
 		{
 			List<T> l = new List<T>();
@@ -94,8 +89,6 @@ namespace UnityEngine
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-
-		public void SendMessage(string iMethod, object iValue = null) { Player.Send(this, iMethod, iValue); }
 
 		public static GameObject Find(string iName)
 		{
@@ -134,7 +127,6 @@ namespace UnityEngine
 		[Obsolete] public bool active { get { return m_goOwner.activeInHierarchy; } set { m_goOwner.SetActive(value); } }
 		public T GetComponent<T>() where T : class { return m_goOwner.GetComponent<T>(); }
 		public T[] GetComponents<T>() where T : class { return m_goOwner.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() where T : class { return m_goOwner.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool iIncludeInactive = false) where T : class { return m_goOwner.GetComponentsInChildren<T>(iIncludeInactive); }
 		public Renderer renderer { get { return m_goOwner.renderer; } }
 		public Collider collider { get { return m_goOwner.collider; } }
@@ -142,7 +134,6 @@ namespace UnityEngine
 		public Animation animation { get { return m_goOwner.animation; } }
 		public AudioSource audio { get { return m_goOwner.audio; } }
 		public ParticleSystem particleSystem { get { return m_goOwner.particleSystem; } }
-		public void SendMessage(string iMethod, object iValue = null) { m_goOwner.SendMessage(iMethod, iValue); }
 	}
 
 	public class Behaviour : Component
@@ -191,8 +182,6 @@ namespace UnityEngine
 			}
 		}
 		public Transform root { get { return m_tParent == null ? this : m_tParent.root; } }
-		public int childCount { get { return m_lChildren.Count; } }
-		public Transform GetChild(int i) { return m_lChildren[i]; }
 		public System.Collections.IEnumerator GetEnumerator() { return m_lChildren.ToList().GetEnumerator(); }
 		public Transform Find(string iName)
 		{
@@ -232,7 +221,6 @@ namespace UnityEngine
 			Vector3 s = lossyScale, l = Quaternion.Inverse(rotation) * (p - position);
 			return new Vector3(l.x / s.x, l.y / s.y, l.z / s.z);
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
 		public void Translate(Vector3 iDelta) { Translate(iDelta, Space.Self); }
 		public void Translate(Vector3 iDelta, Space iSpace) { position += iSpace == Space.World ? iDelta : rotation * iDelta; }

@@ -19,7 +19,6 @@ namespace UnityEngine
 
 		/** Where the player prints what a person would see: log lines, scene loads, URLs, banners. */
 		public static Action<string> Output = Console.WriteLine;
-		public static int FrameCount { get; private set; }
 		/** The exceptions scripts threw, in order. */
 		public static readonly List<Exception> Errors = new List<Exception>();
 
@@ -59,7 +58,6 @@ namespace UnityEngine
 		/** One frame of iSeconds (real time); game time advances by it times Time.timeScale. */
 		public static void Frame(float iSeconds)
 		{
-			FrameCount++;
 			Time.Advance(iSeconds);
 			Input.BeginFrame();
 			List<MonoBehaviour> lBehaviours = Running().ToList();
@@ -140,13 +138,8 @@ namespace UnityEngine
 			s_lObjects.Remove(go);
 		}
 
-		internal static void Send(GameObject iObject, string iMethod, object iValue)
-		{
-			foreach (MonoBehaviour mb in iObject.GetComponents<MonoBehaviour>()) Call(mb, iMethod, iValue);
-		}
-
 		/** Calls a message method (private or public, declared on the type or a base) when the behaviour has it. */
-		internal static void Call(MonoBehaviour iBehaviour, string iMethod, object iValue = null)
+		internal static void Call(MonoBehaviour iBehaviour, string iMethod)
 		{
 			Type t = iBehaviour.GetType();
 			MethodInfo mi;
@@ -154,12 +147,12 @@ namespace UnityEngine
 			{
 				for (Type s = t; s != null && mi == null && s != typeof(MonoBehaviour); s = s.BaseType)
 					mi = s.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-						.FirstOrDefault(m => m.Name == iMethod && m.GetParameters().Length <= 1);
+						.FirstOrDefault(m => m.Name == iMethod && m.GetParameters().Length == 0);
 				s_dMethods[(t, iMethod)] = mi;
 			}
 			if (mi == null) return;
 			// come Unity: l'eccezione di uno script si scrive nel log e il frame continua
-			try { mi.Invoke(iBehaviour, mi.GetParameters().Length == 0 ? null : new[] { iValue }); }
+			try { mi.Invoke(iBehaviour, null); }
 			catch (TargetInvocationException e) { Errors.Add(e.InnerException); Print("[exception] " + e.InnerException); }
 		}
 	}
