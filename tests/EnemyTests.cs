@@ -3,17 +3,10 @@
 // Layout: host/Scenes/GuardsLevel.cs.
 using UnityEngine;
 using Xunit;
+using static Game;
 
 public class EnemyTests
 {
-	/** Into the level, past the tips and the fly-over, until the knight can move. */
-	static void Play(Game g, string iLevel)
-	{
-		g.StartLevel(iLevel);
-		g.Run("touch 400 300", "frames 2", "untouch");
-		RunUntil(g, "SneakingGameState::Init()", 15);
-	}
-
 	/** Frames until iText is printed (from now on), at most iMaxSeconds. */
 	static void RunUntil(Game g, string iText, float iMaxSeconds)
 	{
@@ -30,7 +23,6 @@ public class EnemyTests
 		g.Run("untouch", "frames 1");
 	}
 
-	static Vector3 At(string iName) { return GameObject.Find(iName).transform.position; }
 
 	/** From the start, round the inner wall by the left way, to z 16.5 and then to x iX. */
 	static void ToGuardWall(Game g, float iX)
@@ -42,19 +34,20 @@ public class EnemyTests
 	public void GuardsPatrolSeeTheKnightChaseAndCatchHimThenGameOverReplayAndMenu()
 	{
 		using var g = new Game();
-		Play(g, "GuardsLevel");
-		Vector3 vStart = At("Skeleton1");
+		g.StartLevel("GuardsLevel");
+		g.Play();
+		Vector3 vStart = Pos("Skeleton1");
 		Stick(g, (-130, 0, 2), (0, 130, 1.5f), (130, 0, 3.75f));
-		Assert.True(At("Skeleton1").z > vStart.z + 5, "Skeleton1 walks its patrol path");
+		Assert.True(Pos("Skeleton1").z > vStart.z + 5, "Skeleton1 walks its patrol path");
 		RunUntil(g, "PATROLINGPOINTREACHED", 5);
-		Vector3 vWait = At("Skeleton1");
+		Vector3 vWait = Pos("Skeleton1");
 		g.Run("seconds 1.5");
-		Assert.Equal(vWait, At("Skeleton1"));
+		Assert.Equal(vWait, Pos("Skeleton1"));
 		// seen from the patrol coming back: the alarm shakes and zooms the camera, then the guards chase him
-		Vector3 vCamera = At("Main Camera");
+		Vector3 vCamera = Pos("Main Camera");
 		RunUntil(g, "AllarmGameState::Init()", 10);
 		g.Run("seconds 0.4");
-		Assert.True(At("Main Camera").y < vCamera.y - 1, "the camera zooms in");
+		Assert.True(Pos("Main Camera").y < vCamera.y - 1, "the camera zooms in");
 		RunUntil(g, "ChasingGameState::Init()", 1);
 		string sShown = g.Shown();
 		Assert.Contains("ChasingPanel: [chasing]", sShown);
@@ -79,7 +72,7 @@ public class EnemyTests
 		Assert.Contains("AllarmGameState::Init()", g.Printed(iFrom));
 		RunUntil(g, "ChasingGameState::Init()", 2);
 		g.Run("seconds 0.5");
-		Assert.True(At("Skeleton2").x < -4.5 && At("Skeleton2").z > 19, "Skeleton2 heads for PPointW: " + At("Skeleton2"));
+		Assert.True(Pos("Skeleton2").x < -4.5 && Pos("Skeleton2").z > 19, "Skeleton2 heads for PPointW: " + Pos("Skeleton2"));
 		RunUntil(g, "ProtagonistDieGameState::Init()", 10);
 		g.Run("click MenuButton");
 		g.RunUntilScene("LevelSelectionScreen", 5);
@@ -90,28 +83,29 @@ public class EnemyTests
 	public void RunningNearAGuardStartsTheWarningHeWalksRoundToWhereTheKnightWasWaitsAndGoesBack()
 	{
 		using var g = new Game();
-		Play(g, "GuardsLevel");
+		g.StartLevel("GuardsLevel");
+		g.Play();
 		ToGuardWall(g, -2.5f);
 		int iFrom = g.Host.Output.Count;
 		g.Run("touch 300 300", "frames 1", "touch 300 430", "seconds 0.8");
 		Assert.Contains("WarningGameState::Init()", g.Printed(iFrom));
 		Assert.Contains("WarningPanel: [warning]", g.Shown());
-		Vector3 vHeard = At("Protagonist");
+		Vector3 vHeard = Pos("Protagonist");
 		g.Run("touch 430 250", "seconds 1.3", "untouch", "frames 1");
 		// no straight way through GuardWall: round its west end by PPointW (x -7), to the spot, and back the same way
 		RunUntil(g, "GPM_WARNINGENDED", 1);
 		Assert.DoesNotContain("WarningPanel", g.Shown());
 		g.Run("seconds 2");
-		Assert.True(At("Skeleton2").x < -6 && At("Skeleton2").z > 19, "round the wall: " + At("Skeleton2"));
+		Assert.True(Pos("Skeleton2").x < -6 && Pos("Skeleton2").z > 19, "round the wall: " + Pos("Skeleton2"));
 		RunUntil(g, "GPM_ENEMYREACHEDSUSPECTEDPOS", 5);
-		Assert.True((At("Skeleton2") - vHeard).magnitude < 1, "where the knight was: " + At("Skeleton2"));
+		Assert.True((Pos("Skeleton2") - vHeard).magnitude < 1, "where the knight was: " + Pos("Skeleton2"));
 		g.Run("seconds 1.5");
-		Assert.True((At("Skeleton2") - vHeard).magnitude < 1, "waits there");
+		Assert.True((Pos("Skeleton2") - vHeard).magnitude < 1, "waits there");
 		RunUntil(g, "GPM_ENEMYREACHEDSUSPECTEDPOS_END", 1);
 		g.Run("seconds 2");
-		Assert.True(At("Skeleton2").x < -6, "back round the wall: " + At("Skeleton2"));
+		Assert.True(Pos("Skeleton2").x < -6, "back round the wall: " + Pos("Skeleton2"));
 		RunUntil(g, "GPM_SUSPECTENDED", 5);
-		Assert.Equal("(-2.5, 0.0, 21.0) (0.0, 180.0, 0.0)", At("Skeleton2") + " " + GameObject.Find("Skeleton2").transform.eulerAngles);
+		Assert.Equal("(-2.5, 0.0, 21.0) (0.0, 180.0, 0.0)", Pos("Skeleton2") + " " + GameObject.Find("Skeleton2").transform.eulerAngles);
 		Assert.DoesNotContain("GPM_ALLARM", g.Printed());
 		g.NoErrors();
 	}
@@ -120,7 +114,8 @@ public class EnemyTests
 	public void TheAttackTouchNearAGuardKillsItAndFarFromGuardsKillsNothing()
 	{
 		using var g = new Game();
-		Play(g, "GuardsLevel");
+		g.StartLevel("GuardsLevel");
+		g.Play();
 		g.Run("touch 900 300", "frames 1", "untouch", "seconds 1");
 		Assert.Contains("GPM_ATTACKFROMPLAYEROVER", g.Printed());
 		Assert.DoesNotContain("GPM_PLAYERHITENEMY", g.Printed());
@@ -153,31 +148,32 @@ public class EnemyTests
 	public void AfterTheAlarmTheEyeCameraLooksAtTheKnightTheBansheeScreamsAndFollowsTheJellyFishStays()
 	{
 		using var g = new Game();
-		Play(g, "BansheeLevel");
-		Vector3 vBanshee = At("Banshee"), vJelly = At("JellyFish");
+		g.StartLevel("BansheeLevel");
+		g.Play();
+		Vector3 vBanshee = Pos("Banshee"), vJelly = Pos("JellyFish");
 		Assert.Equal(270, GameObject.Find("EyeCamera").transform.eulerAngles.y, 1);
 		// into the eye camera's sight
 		Stick(g, (-130, 0, 2), (0, 130, 1.8f), (130, 0, 0.8f));
 		RunUntil(g, "ChasingGameState::Init()", 2);
-		Vector3 vLook = At("Protagonist") - At("EyeCamera");
+		Vector3 vLook = Pos("Protagonist") - Pos("EyeCamera");
 		Assert.True(Vector3.Angle(GameObject.Find("EyeCamera").transform.forward, vLook) < 5, "the eye camera looks at the knight");
 		RunUntil(g, "GPM_ENEMYSCREAM_ON", 5);
-		Assert.True((At("Banshee") - At("Protagonist")).magnitude < (vBanshee - At("Protagonist")).magnitude - 5, "the banshee came");
+		Assert.True((Pos("Banshee") - Pos("Protagonist")).magnitude < (vBanshee - Pos("Protagonist")).magnitude - 5, "the banshee came");
 		g.Run("frames 1");
 		Assert.Contains("clip idle_urlo", Where(g, "Banshee"));
 		// the scream holds the knight still, though he pushes the stick
-		Vector3 vKnight = At("Protagonist");
+		Vector3 vKnight = Pos("Protagonist");
 		g.Run("touch 300 300", "frames 1", "touch 170 300", "seconds 0.5");
-		Assert.Equal(vKnight, At("Protagonist"));
+		Assert.Equal(vKnight, Pos("Protagonist"));
 		Assert.Contains("clip fear", Where(g, "PALADINO"));
 		// then it follows him again, and screams when he stops
 		RunUntil(g, "GPM_ENEMYSCREAM_OFF", 1);
-		Vector3 vBefore = At("Banshee");
+		Vector3 vBefore = Pos("Banshee");
 		g.Run("seconds 1", "untouch");
-		Assert.True(At("Protagonist").x < vKnight.x - 3, "he runs off");
-		Assert.True(At("Banshee").x < vBefore.x - 3, "the banshee follows: " + At("Banshee"));
+		Assert.True(Pos("Protagonist").x < vKnight.x - 3, "he runs off");
+		Assert.True(Pos("Banshee").x < vBefore.x - 3, "the banshee follows: " + Pos("Banshee"));
 		RunUntil(g, "GPM_ENEMYSCREAM_ON", 3);
-		Assert.Equal(vJelly, At("JellyFish"));
+		Assert.Equal(vJelly, Pos("JellyFish"));
 		g.NoErrors();
 	}
 
@@ -186,11 +182,12 @@ public class EnemyTests
 	public void AWallBetweenHidesTheKnightInsideTheConeAndRoundItsEndHeIsSeen()
 	{
 		using var g = new Game();
-		Play(g, "GuardsLevel");
+		g.StartLevel("GuardsLevel");
+		g.Play();
 		ToGuardWall(g, -2.5f);
 		Stick(g, (0, 50, 1.2f));
 		g.Run("seconds 1.5");
-		Assert.Equal(18, At("Protagonist").z, 0);
+		Assert.Equal(18, Pos("Protagonist").z, 0);
 		Assert.DoesNotContain("GPM_ALLARM", g.Printed());
 		Stick(g, (-50, 0, 2.5f), (0, 50, 1));
 		Assert.Contains("AllarmGameState::Init()", g.Printed());
@@ -201,12 +198,13 @@ public class EnemyTests
 	public void SilenceNarrowsTheHearingAPuddleWidensItAndLeavingItRestoresIt()
 	{
 		using var g = new Game();
-		Play(g, "GuardsLevel");
+		g.StartLevel("GuardsLevel");
+		g.Play();
 		g.Run("click PowerUpSlot2");
 		// silent, 3 from Skeleton2 (as near as the warning test's run): not heard
 		ToGuardWall(g, -2.5f);
 		Stick(g, (0, 130, 1.5f));
-		Assert.True((At("Protagonist") - At("Skeleton2")).magnitude < 3, "within the usual range");
+		Assert.True((Pos("Protagonist") - Pos("Skeleton2")).magnitude < 3, "within the usual range");
 		Assert.DoesNotContain("HEARSOMETHING", g.Printed());
 		// out of reach (4.5) till the potion ends, back to the wall
 		Stick(g, (0, -50, 1));
@@ -214,12 +212,12 @@ public class EnemyTests
 		Stick(g, (0, 50, 1.2f));
 		// on the puddle and off to 3.6 from the guard: not heard; back on the puddle: heard
 		Stick(g, (-50, 0, 1.1f), (50, 0, 2.3f), (0, 130, 1.5f));
-		Assert.InRange((At("Protagonist") - At("Skeleton2")).magnitude, 3.2f, 4.4f);
+		Assert.InRange((Pos("Protagonist") - Pos("Skeleton2")).magnitude, 3.2f, 4.4f);
 		Assert.Contains("GPM_PLAYER_ON_PUDDLE", g.Printed());
 		Assert.Contains("GPM_PLAYER_OFF_PUDDLE", g.Printed());
 		Assert.DoesNotContain("HEARSOMETHING", g.Printed());
 		Stick(g, (-50, 0, 2.5f));
-		Assert.InRange((At("Protagonist") - At("Skeleton2")).magnitude, 3.2f, 4.4f);
+		Assert.InRange((Pos("Protagonist") - Pos("Skeleton2")).magnitude, 3.2f, 4.4f);
 		g.Run("touch 300 300", "frames 1", "touch 300 430");
 		RunUntil(g, "GPM_HEARSOMETHING", 1);
 		// off the puddle while the warning lasts: the warning still ends for the guard that heard

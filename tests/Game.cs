@@ -46,6 +46,23 @@ public class Game : IDisposable
 		Host.Frames(1);
 	}
 
+	/** Frames until iDone holds, at most iMaxSeconds of game. */
+	public static void Until(Game g, Func<bool> iDone, float iMaxSeconds)
+	{
+		for (int i = 0; i < iMaxSeconds * 30 && !iDone(); i++) g.Host.Frames(1);
+		Assert.True(iDone());
+	}
+
+	public static GameplayStatus Status() { return GameObject.Find("Level").GetComponent<GameplayStatus>(); }
+	public static Vector3 Pos(string iName) { return GameObject.Find(iName).transform.position; }
+
+	/** In a level: the tips tapped away, then the fly-over until the knight can sneak. */
+	public void Play()
+	{
+		Run("frames 1", "touch 600 300", "frames 1", "untouch");
+		Until(this, () => Status().CurrentState == GameplayStatus.GAMEPLAYSTATUS.GMS_SNEAKING, 10);
+	}
+
 	/** What was printed from line iFrom on. */
 	public string Printed(int iFrom = 0) { return string.Join("\n", Host.Output.Skip(iFrom)); }
 

@@ -5,26 +5,11 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 public class LevelTests
 {
-	static GameplayStatus Status() { return GameObject.Find("Level").GetComponent<GameplayStatus>(); }
-	static Vector3 Pos(string iName) { return GameObject.Find(iName).transform.position; }
 	static string Clip() { return GameObject.Find("PALADINO").GetComponent<Animation>().Playing; }
-
-	static void Until(Game g, Func<bool> iDone, float iMaxSeconds)
-	{
-		for (int i = 0; i < iMaxSeconds * 30 && !iDone(); i++) g.Host.Frames(1);
-		Assert.True(iDone());
-	}
-
-	/** Into the level, a tap on the tips, then the fly-over until the knight can sneak. */
-	static void ToSneaking(Game g, string iLevel)
-	{
-		g.StartLevel(iLevel);
-		g.Run("touch 600 300", "frames 1", "untouch");
-		Until(g, () => Status().CurrentState == GameplayStatus.GAMEPLAYSTATUS.GMS_SNEAKING, 10);
-	}
 
 	/** The stick pushed iDx, iDy pixels from where the finger lands, held for iSeconds, then released. */
 	static void Push(Game g, int iDx, int iDy, string iSeconds)
@@ -68,7 +53,8 @@ public class LevelTests
 	public void TouchStickSneaksRunsStaysOnReleaseStopsAtAWallAndTheCameraFollows()
 	{
 		using var g = new Game();
-		ToSneaking(g, "GuardsLevel");
+		g.StartLevel("GuardsLevel");
+		g.Play();
 		g.Run("touch 300 300", "frames 1", "touch 340 300", "seconds 2");
 		Assert.Equal("sneak", Clip());
 		Assert.InRange(Pos("Protagonist").x, 3.0f, 3.5f);
@@ -92,7 +78,8 @@ public class LevelTests
 	{
 		using var g = new Game();
 		StaticGameSettings.ControllerType = IGameController.CONTROLLERTYPE.CT_MOUSETOUCH;
-		ToSneaking(g, "GuardsLevel");
+		g.StartLevel("GuardsLevel");
+		g.Play();
 		g.Run("mouse 200 300", "frames 1", "mouse 300 300", "seconds 1");
 		Assert.Equal("run", Clip());
 		g.Run("mouseup", "frames 1");
@@ -100,7 +87,8 @@ public class LevelTests
 
 		g.Restart();
 		StaticGameSettings.ControllerType = IGameController.CONTROLLERTYPE.CT_GAMEPADCONTROLLER;
-		ToSneaking(g, "GuardsLevel");
+		g.StartLevel("GuardsLevel");
+		g.Play();
 		g.Run("axis HL 0.5", "seconds 1");
 		Assert.Equal("sneak", Clip());
 		g.Run("axis HL 0", "frames 1");
@@ -114,7 +102,8 @@ public class LevelTests
 	public void EachCoinIsCountedOnceAndShownAtTheEnd()
 	{
 		using var g = new Game();
-		ToSneaking(g, "TrapsLevel");
+		g.StartLevel("TrapsLevel");
+		g.Play();
 		Push(g, -100, 0, "3");
 		g.Run("seconds 1");
 		Assert.Equal(1, Status().RupeeTaken);
@@ -129,7 +118,8 @@ public class LevelTests
 	public void PauseShowsRecordsStopsTimeTogglesSoundResumesReplaysAndLeavesForMenuOrShop()
 	{
 		using var g = new Game();
-		ToSneaking(g, "GuardsLevel");
+		g.StartLevel("GuardsLevel");
+		g.Play();
 		g.Run("click PauseButton"); // at once, as the first guard reaches its patrol point: the pause holds
 		float fTime = Status().CurrentTime;
 		g.Run("seconds 1", "click MusicButton", "click FxButton");
@@ -155,7 +145,8 @@ public class LevelTests
 		g.RunUntilScene("LevelSelectionScreen", 1);
 
 		g.Restart();
-		ToSneaking(g, "GuardsLevel");
+		g.StartLevel("GuardsLevel");
+		g.Play();
 		g.Run("click PauseButton", "click ShopButton");
 		g.RunUntilScene("ShopGameScreen", 1);
 		g.NoErrors();
@@ -165,7 +156,8 @@ public class LevelTests
 	public void LevelCompleteShowsStatisticsAddsAndSavesCoinsAndTheRecordIsSeenInTheLevelList()
 	{
 		using var g = new Game();
-		ToSneaking(g, "TrapsLevel");
+		g.StartLevel("TrapsLevel");
+		g.Play();
 		RunToTheEnd(g);
 		Assert.Contains("OutroLevelGameState::Init()", g.Printed());
 		Assert.True(Vector3.Distance(Pos("Protagonist"), Pos("EndAnimationPoint")) <= 1, "the knight walks on to the end animation point");
@@ -192,7 +184,8 @@ public class LevelTests
 	public void ASlowerReplayKeepsTheBestTimeEarnsNoRecordCoinsPauseShowsTheRecordAnEmptySlotDoesNothing()
 	{
 		using var g = new Game();
-		ToSneaking(g, "TrapsLevel");
+		g.StartLevel("TrapsLevel");
+		g.Play();
 		RunToTheEnd(g);
 		string sBest = Status().CurrentGameLevelInfo.MyBestTime;
 		g.Run("click ReplayButton");
@@ -215,7 +208,8 @@ public class LevelTests
 	public void NearAHidingPointTheKnightTurnsDarkAndBackWhenHeLeaves()
 	{
 		using var g = new Game();
-		ToSneaking(g, "GuardsLevel");
+		g.StartLevel("GuardsLevel");
+		g.Play();
 		Material mArmour = GameObject.Find("Protagonist/PALADINO/paladino").renderer.materials[1];
 		Push(g, 40, 0, "1.4");
 		Assert.Equal(Color.black, mArmour.color);

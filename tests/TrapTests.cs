@@ -6,28 +6,14 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 public class TrapTests
 {
-	static GameplayStatus Status() { return GameObject.Find("Level").GetComponent<GameplayStatus>(); }
-	static Vector3 Pos(string iName) { return GameObject.Find(iName).transform.position; }
 	static bool Playing() { return Status().CurrentState == GameplayStatus.GAMEPLAYSTATUS.GMS_SNEAKING; }
 	static bool GameOver() { return GameObject.Find("GameOverPanel") != null; }
 	static Material Armour() { return GameObject.Find("paladino").renderer.materials[1]; }
 	static string Label(string iName) { return GameObject.Find(iName).GetComponent<UILabel>().text; }
-
-	static void Until(Game g, Func<bool> iDone, float iMaxSeconds)
-	{
-		for (int i = 0; i < iMaxSeconds * 30 && !iDone(); i++) g.Host.Frames(1);
-		Assert.True(iDone());
-	}
-
-	/** The tips tapped away, then the fly-over until the knight can sneak. */
-	static void Play(Game g)
-	{
-		g.Run("frames 1", "touch 600 300", "frames 1", "untouch");
-		Until(g, Playing, 10);
-	}
 
 	/** The stick pushed iDx, iDy pixels (a run) until iDone or the knight no longer plays. */
 	static void Walk(Game g, int iDx, int iDy, Func<bool> iDone)
@@ -57,7 +43,7 @@ public class TrapTests
 		Assert.Contains("ChangeState Request: " + iMessage, g.Printed());
 		g.Run("click ReplayButton");
 		Assert.Equal("TrapsLevel", Application.loadedLevelName);
-		Play(g);
+		g.Play();
 	}
 
 	[Fact]
@@ -65,7 +51,7 @@ public class TrapTests
 	{
 		using var g = new Game();
 		g.StartLevel("TrapsLevel");
-		Play(g);
+		g.Play();
 		List<string> lCycle = new List<string> { Spikes("SpikeTrapInterval1") };
 		for (int i = 0; i < 165; i++, g.Host.Frames(1))
 			if (lCycle.Last() != Spikes("SpikeTrapInterval1")) lCycle.Add(Spikes("SpikeTrapInterval1"));
@@ -103,7 +89,7 @@ public class TrapTests
 	{
 		using var g = new Game();
 		g.StartLevel("TrapsLevel");
-		Play(g);
+		g.Play();
 		ToLane(g, 23, -6);
 		Assert.Equal(GameplayStatus.GAMEPLAYSTATUS.GMS_OPENDOORPRESENTATION, Status().CurrentState);
 		float fStartX = Pos("Main Camera").x;
@@ -131,7 +117,7 @@ public class TrapTests
 		File.WriteAllText(Path.Combine(g.DataPath, "GameData.xml"), sData.Replace("Slot3=\"0\"", "Slot3=\"3\""));
 		g.Restart();
 		g.StartLevel("GuardsLevel");
-		Play(g);
+		g.Play();
 		HearProtagonistAIBehaviour cHear = GameObject.Find("Skeleton1").GetComponent<HearProtagonistAIBehaviour>();
 		ConeDetection[] aCones = { GameObject.Find("Skeleton1").GetComponent<ConeDetection>(), GameObject.Find("Skeleton2").GetComponent<ConeDetection>() };
 		Func<float> Run10 = () =>
@@ -174,7 +160,7 @@ public class TrapTests
 	{
 		using var g = new Game();
 		g.StartLevel("BansheeLevel");
-		Play(g);
+		g.Play();
 		ToLane(g, 16, -8.5f);
 		Assert.Contains("GPM_POWERUPSPEEDTAKEN", g.Printed());
 		g.Run("frames 3");
