@@ -1,5 +1,5 @@
 /*
- * Each frame sets x to a random value within 0.5 units of the current x, while y and z keep their
+ * Each frame sets x to a random value within 0.5 units of the starting x, while y and z keep their
  * starting values.
  */
 using UnityEngine;
@@ -17,8 +17,6 @@ public class LightVibration: MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		m_vPosition.x = Random.Range (transform.position.x - 0.5f, transform.position.x + 0.5f);
-
-		transform.position = m_vPosition;
+		transform.position = new Vector3(Random.Range (m_vPosition.x - 0.5f, m_vPosition.x + 0.5f), m_vPosition.y, m_vPosition.z);
 	}
 }

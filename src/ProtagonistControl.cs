@@ -242,8 +242,8 @@ public class ProtagonistControl : MonoBehaviour
 	///</summary>
 	public  void SetSpeedNormal()
 	{
-		// Only the run pace returns to 6; the sneak pace keeps any increase.
 		m_fSpeedRun 	= 6.0f;
+		m_fSpeedSneak 	= 1.8f;
 	}
 	
 	#endregion FUNZIONI

@@ -142,6 +142,7 @@ public class ShopGUIManager : MonoBehaviour
 
             if (cObReal.UnLocked == false)
             {
+                NGUITools.SetActive(goEntry.transform.FindChild("CostIcon").gameObject, true);
                 goEntry.transform.FindChild("CostIcon").transform.FindChild("Label").GetComponent<UILabel>().text = cObReal.Cost.ToString();
             }
             else

@@ -81,6 +81,7 @@ public class WorldAndLevelSelectionGUIManager : MonoBehaviour
 			if(Time.time > m_fFadeNextTime)
 			{
 				m_bPlayCoinsAnimation = false;
+				m_guiUserCoins.GetComponent<UILabel>().text = m_iCoinToReach.ToString() + " coins";
 				
 				UpdateAndFillGameLevelsSlots();
 				OnBackToLevelSelectionClick();

@@ -261,6 +261,8 @@ public class LevelTests
 		Assert.InRange(Mathf.Repeat(Yaw("Trophy") - fTrophy, 360), 19, 21);
 		Assert.NotEqual(vEnd, GameObject.Find("EndPointRenderer").transform.eulerAngles);
 		Assert.NotEqual(rView, GameObject.Find("ViewportCamera").camera.rect);
+		g.Run("seconds 10");
+		Assert.InRange(Pos("TorchLight").x, -13.5f, -12.5f);
 		g.NoErrors();
 	}
 

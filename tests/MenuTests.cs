@@ -171,6 +171,7 @@ public class MenuTests
 		g.Run("click WorldButton", "click LevelSlot4", "click BuyLevelButton", "seconds 2.5");
 		Assert.Equal(200, UserPropertiesManager.Coins);
 		Assert.Contains("LevelSlot4: [level]", g.Shown());
+		Assert.Contains("CoinsLabel: \"200 coins\"", g.Shown());
 		g.Restart();
 		ToLevels(g);
 		string sShown = g.Shown();
@@ -249,6 +250,8 @@ public class MenuTests
 		Assert.Contains("PowerUpSlot1: [ability_speed]", sShown);
 		Assert.Contains("PowerUpSlot2: [ability_speed_plus]", sShown);
 		Assert.Contains("PowerUpSlot3: [powerup_speed]", sShown);
+		g.Run("click PowerUpsButton");
+		Assert.Contains("Entry1/CostIcon: [coin]\n  Entry1/CostIcon/Label: \"100\"", g.Shown());
 		To(g, "MainMenuScreen", "click HomeButton");
 		g.NoErrors();
 	}

@@ -148,6 +148,9 @@ public class TrapTests
 		Assert.All(aCones, c => Assert.True(c.enabled));
 		Assert.Equal("Reflective/Specular", Armour().shader.name);
 		Assert.InRange(Run10(), 1.7f, 1.9f);
+		float fX = Pos("Protagonist").x;
+		g.Run("touch 300 300", "frames 1", "touch 260 300", "seconds 1", "untouch", "frames 1");
+		Assert.InRange(fX - Pos("Protagonist").x, 1.5f, 1.7f);
 
 		Walk(g, -100, 0, () => Pos("Protagonist").x < -13);
 		Walk(g, 0, 100, () => GameObject.Find("LevelCompletedPanel") != null);
