@@ -12,13 +12,16 @@ public class GameHost
 	public readonly List<string> Output = new List<string>();
 	public Action<string> Echo;
 
-	/** A fresh start of the game: every object and time reset, saved data and prefs kept. */
-	public GameHost(Action<string> iEcho = null)
+	/** A fresh start of the game: every object and time reset, saved data and prefs kept; iController
+	 * ("mouse" or "gamepad") is the platform's controller, the touch device when none. */
+	public GameHost(Action<string> iEcho = null, string iController = null)
 	{
 		Echo = iEcho;
 		Player.Output = Print;
 		Player.Reset();
 		RestartGameStatics();
+		if (iController == "mouse") StaticGameSettings.ControllerType = IGameController.CONTROLLERTYPE.CT_MOUSETOUCH;
+		if (iController == "gamepad") StaticGameSettings.ControllerType = IGameController.CONTROLLERTYPE.CT_GAMEPADCONTROLLER;
 		Scenes.RegisterAll();
 		Player.LoadScene("PresentationLogoScreen");
 	}
@@ -142,7 +145,7 @@ public class GameHost
 
 	public static void Main(string[] iArgs)
 	{
-		GameHost h = new GameHost(Console.WriteLine);
+		GameHost h = new GameHost(Console.WriteLine, iArgs.FirstOrDefault());
 		string sLine;
 		while ((sLine = Console.ReadLine()) != null && h.Execute(sLine)) { }
 	}

@@ -19,10 +19,10 @@ public class Game : IDisposable
 		Restart();
 	}
 
-	/** A new start of the host on the same saved data. */
-	public GameHost Restart()
+	/** A new start of the host on the same saved data, with the host's controller argument. */
+	public GameHost Restart(string iController = null)
 	{
-		Host = new GameHost();
+		Host = new GameHost(null, iController);
 		return Host;
 	}
 

@@ -18,7 +18,7 @@ public class LevelTests
 	}
 
 	/** Runs left to the border by the first coin, then up the way round to the end point, until the statistics show. */
-	static void RunToTheEnd(Game g)
+	public static void RunToTheEnd(Game g)
 	{
 		Push(g, -100, 0, "3");
 		Push(g, 0, 120, "7");
@@ -50,11 +50,14 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void TouchStickSneaksRunsStaysOnReleaseStopsAtAWallAndTheCameraFollows()
+	public void TouchStickByDefaultTheMouseMovesNothingSneaksRunsStaysOnReleaseStopsAtAWallAndTheCameraFollows()
 	{
 		using var g = new Game();
 		g.StartLevel("GuardsLevel");
 		g.Play();
+		Vector3 vStart = Pos("Protagonist");
+		g.Run("mouse 200 300", "frames 1", "mouse 300 300", "frames 10", "mouseup", "frames 1");
+		Assert.Equal(vStart, Pos("Protagonist"));
 		g.Run("touch 300 300", "frames 1", "touch 340 300", "seconds 2");
 		Assert.Equal("sneak", Clip());
 		Assert.InRange(Pos("Protagonist").x, 3.0f, 3.5f);
@@ -74,10 +77,10 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void MouseAndGamepadMoveTheKnightWhenControllerTypeNamesThem()
+	public void MouseAndGamepadMoveTheKnightWhenTheHostStartsWithThem()
 	{
 		using var g = new Game();
-		StaticGameSettings.ControllerType = IGameController.CONTROLLERTYPE.CT_MOUSETOUCH;
+		g.Restart("mouse");
 		g.StartLevel("GuardsLevel");
 		g.Play();
 		g.Run("mouse 200 300", "frames 1", "mouse 300 300", "seconds 1");
@@ -85,8 +88,7 @@ public class LevelTests
 		g.Run("mouseup", "frames 1");
 		Assert.InRange(Pos("Protagonist").x, 5.0f, 5.8f);
 
-		g.Restart();
-		StaticGameSettings.ControllerType = IGameController.CONTROLLERTYPE.CT_GAMEPADCONTROLLER;
+		g.Restart("gamepad");
 		g.StartLevel("GuardsLevel");
 		g.Play();
 		g.Run("axis HL 0.5", "seconds 1");

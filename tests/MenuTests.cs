@@ -113,7 +113,7 @@ public class MenuTests
 		using var g = new Game();
 		ToLevels(g);
 		string sShown = g.Shown();
-		Assert.Contains("WorldButton: [world_castle]\n  NextWorldButton: [next]\n  PrevWorldButton: [prev]\n  WorldName: \"Castle\"\n  WorldLevels: \"3/12\"", sShown);
+		Assert.Contains("WorldButton: [world_castle]\n  NextWorldButton: [next]\n  WorldName: \"Castle\"\n  WorldLevels: \"3/12\"", sShown);
 		g.Run("click NextWorldButton", "click NextWorldButton");
 		sShown = g.Shown();
 		Assert.Contains("[refused] NextWorldButton is not active", g.Printed());
@@ -124,7 +124,7 @@ public class MenuTests
 		Assert.DoesNotContain("LevelSlot1", sShown);
 		Assert.DoesNotContain("PageButton", sShown);
 		g.Run("click BackToWorldsButton", "click PrevWorldButton");
-		Assert.Contains("WorldName: \"Castle\"", g.Shown());
+		Assert.Contains("NextWorldButton: [next]\n  WorldName: \"Castle\"", g.Shown());
 		To(g, "MainMenuScreen", "click HomeButton");
 		g.NoErrors();
 	}
@@ -201,13 +201,17 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void PlayingALevelLoadsTheSceneNamedInTheData()
+	public void PlayingABoughtLevelLoadsTheSceneNamedInTheDataAndSavesItsOwnRecord()
 	{
 		using var g = new Game();
 		ToLevels(g);
-		g.Run("click WorldButton", "click LevelSlot2", "click PlayLevelButton");
-		g.RunUntilScene("TrapsLevel", 1);
-		Assert.NotNull(GameObject.Find("Level").GetComponent<GameplayStatus>());
+		g.Run("click WorldButton", "click LevelSlot4", "click BuyLevelButton", "seconds 2.5", "click LevelSlot4", "click PlayLevelButton");
+		g.RunUntilScene("GuardsLevel2", 1);
+		g.Play();
+		LevelTests.RunToTheEnd(g);
+		string sData = System.IO.File.ReadAllText(System.IO.Path.Combine(g.DataPath, "GameData.xml"));
+		Assert.Matches("Name=\"GuardsLevel\"[^>]*BestTime=\"999999\"", sData);
+		Assert.DoesNotMatch("Name=\"GuardsLevel2\"[^>]*BestTime=\"999999\"", sData);
 	}
 
 	[Fact]

@@ -1,4 +1,5 @@
-// The level scenes: GuardsLevel, TrapsLevel, BansheeLevel (names as in src/Resources/GameData.xml).
+// The level scenes: GuardsLevel, TrapsLevel, BansheeLevel, and levels 4 to 12 of the first world on the same three
+// layouts, GuardsLevel2, TrapsLevel2, BansheeLevel2, GuardsLevel3 .. BansheeLevel4 (names as in src/Resources/GameData.xml).
 // The common skeleton of a level is built here; each level's own objects come from the Populate methods
 // written in the other files of this folder.
 //
@@ -12,7 +13,7 @@
 // - Protagonist (layer 8) starts at (0,0,-3) and walks to 2 units short of StartPoint (0,0,2), so to (0,0,0).
 //   Fly-over: from above EndPoint through MiddlePoint (0,10,18) (tag middle_point) to StartCameraPoint (0,10,-4).
 //   EndPoint (-11.5,0,31) (level complete within 2.2 units), EndAnimationPoint (-11.5,0,33), CameraLimit z -10.
-// - Coins Rupee1..3 (tag coin) on the left way at (-11.5,0.5,z) for z 0, 14, 24: three in GuardsLevel, two
+// - Coins Rupee1..3 (tag coin) on the left way at (-11.5,0.5,z) for z 0, 14, 24: three in the GuardsLevel layout, two
 //   in the others, as the data file counts. HidingPoint (tag hpoint) at (3.5,0,0). Ambient: Fog, TorchLight,
 //   TorchFire, Trophy, EndPoint/EndPointRenderer, ViewportCamera; AnimationFeedback for pickup sprites.
 // - Kept clear for the start and the way to the end: z < 5 (but the hiding point), the left way x -14..-9 and
@@ -27,13 +28,16 @@ public static partial class Scenes
 {
 	static void RegisterLevels()
 	{
-		Player.RegisterScene("GuardsLevel", () => { BuildLevel("GuardsLevel"); PopulateGuardsLevel(); });
-		Player.RegisterScene("TrapsLevel", () => { BuildLevel("TrapsLevel"); PopulateTrapsLevel(); });
-		Player.RegisterScene("BansheeLevel", () => { BuildLevel("BansheeLevel"); PopulateBansheeLevel(); PopulatePowerUpPickups(); });
+		foreach (string sNumber in new string[] { "", "2", "3", "4" })
+		{
+			Player.RegisterScene("GuardsLevel" + sNumber, () => { BuildLevel(3); PopulateGuardsLevel(); });
+			Player.RegisterScene("TrapsLevel" + sNumber, () => { BuildLevel(2); PopulateTrapsLevel(); });
+			Player.RegisterScene("BansheeLevel" + sNumber, () => { BuildLevel(2); PopulateBansheeLevel(); PopulatePowerUpPickups(); });
+		}
 	}
 
-	/** The skeleton every level shares: see the layout above. */
-	static void BuildLevel(string iName)
+	/** The skeleton every level shares, with iRupees coins: see the layout above. */
+	static void BuildLevel(int iRupees)
 	{
 		GameObject goLevel = Make("Level");
 		GameplayStatus cStatus = goLevel.AddComponent<GameplayStatus>();
@@ -137,7 +141,7 @@ public static partial class Scenes
 
 		// monete del livello, tante quante ne conta GameData.xml, e il punto dove nascondersi
 		float[] aCoinZ = { 0, 14, 24 };
-		for (int i = 0; i < (iName == "GuardsLevel" ? 3 : 2); i++)
+		for (int i = 0; i < iRupees; i++)
 		{
 			GameObject goCoin = Make("Rupee" + (i + 1), null, -11.5f, 0.5f, aCoinZ[i], "coin");
 			goCoin.AddComponent<MeshRenderer>();

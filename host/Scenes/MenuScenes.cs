@@ -86,6 +86,7 @@ public static partial class Scenes
 		cGUI.m_guiWorldTextureSprite = Button("WorldButton", goWorlds, cGUI, "OnWorldSelectedClick", "");
 		cGUI.m_guiButtonNext = Button("NextWorldButton", goWorlds, cGUI, "OnNextButtonClick", "next");
 		cGUI.m_guiButtonPrev = Button("PrevWorldButton", goWorlds, cGUI, "OnPrevButtonClick", "prev");
+		cGUI.m_guiButtonPrev.SetActive(false);
 		cGUI.m_guiWorldLabelName = Label("WorldName", goWorlds).gameObject;
 		cGUI.m_guiWorldLabelLevels = Label("WorldLevels", goWorlds).gameObject;
 		Button("HomeButton", goWorlds, cGUI, "OnGoBackToMainMenuClick", "home");
