@@ -28,6 +28,9 @@ public class Game : IDisposable
 
 	public void Run(params string[] iCommands) { Host.Run(iCommands); }
 
+	/** The game's saved data file as it stands now. */
+	public string SavedData() { return File.ReadAllText(Path.Combine(DataPath, "GameData.xml")); }
+
 	/** Runs frames until the scene is loaded, at most iMaxSeconds of game. */
 	public void RunUntilScene(string iScene, float iMaxSeconds = 30)
 	{

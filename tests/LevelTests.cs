@@ -168,7 +168,7 @@ public class LevelTests
 		Assert.Contains("TimeLabel: \"" + Status().CurrentTimeInString + "\"\n  NewRecordLabel: \"new record\"", sShown);
 		Assert.Contains("Label: \"0/0\"\n  StealthThropyTakenIcon: [stealth_icon]", sShown);
 		Assert.Contains("banner: shown", sShown);
-		string sData = File.ReadAllText(Path.Combine(g.DataPath, "GameData.xml"));
+		string sData = g.SavedData();
 		Assert.Contains("Coins=\"525\"", sData);
 		Assert.Matches("Name=\"TrapsLevel\"[^>]*BestTime=\"" + Status().TimePassed.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\" RupeeTaken=\"2\"[^>]*StealthThropy=\"1\"", sData);
 

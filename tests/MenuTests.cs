@@ -209,7 +209,7 @@ public class MenuTests
 		g.RunUntilScene("GuardsLevel2", 1);
 		g.Play();
 		LevelTests.RunToTheEnd(g);
-		string sData = System.IO.File.ReadAllText(System.IO.Path.Combine(g.DataPath, "GameData.xml"));
+		string sData = g.SavedData();
 		Assert.Matches("Name=\"GuardsLevel\"[^>]*BestTime=\"999999\"", sData);
 		Assert.DoesNotMatch("Name=\"GuardsLevel2\"[^>]*BestTime=\"999999\"", sData);
 	}

@@ -154,7 +154,7 @@ public class TrapTests
 
 		Walk(g, -100, 0, () => Pos("Protagonist").x < -13);
 		Walk(g, 0, 100, () => GameObject.Find("LevelCompletedPanel") != null);
-		Until(g, () => File.ReadAllText(Path.Combine(g.DataPath, "GameData.xml")).Contains("Slot1=\"0\" Slot2=\"0\" Slot3=\"0\""), 10);
+		Until(g, () => g.SavedData().Contains("Slot1=\"0\" Slot2=\"0\" Slot3=\"0\""), 10);
 		g.NoErrors();
 	}
 
