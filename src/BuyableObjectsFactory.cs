@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections;
+using System.Globalization;
 using System.Xml;
 using System.Xml.Serialization;
 
@@ -128,20 +129,20 @@ public class BuyableObjectsFactory
                 {
 					if (lPowerUpTypeString == "PPU_SPEEDUP")
                     {
-						float lDuration = float.Parse(lCurrentPowerUp.Attributes["Duration"].Value);
-						float lPower = float.Parse(lCurrentPowerUp.Attributes["Power"].Value);
+						float lDuration = float.Parse(lCurrentPowerUp.Attributes["Duration"].Value, CultureInfo.InvariantCulture);
+						float lPower = float.Parse(lCurrentPowerUp.Attributes["Power"].Value, CultureInfo.InvariantCulture);
 						lObject = new SpeedUpPowerUpUsable(lObjectID, lName , lDescription, lCost, lUnlocked, lSpriteName, lDuration, lPower);
 					}
                     else if (lPowerUpTypeString == "PPU_SILENCE")
                     {
-						float lDuration = float.Parse(lCurrentPowerUp.Attributes["Duration"].Value);
+						float lDuration = float.Parse(lCurrentPowerUp.Attributes["Duration"].Value, CultureInfo.InvariantCulture);
 						float lSilencePercentage = 100;
 						
 						lObject = new SilentPowerUpUsable(lObjectID, lName , lDescription, lCost, lUnlocked, lSpriteName, lDuration, lSilencePercentage);
 					}	
                     else if (lPowerUpTypeString == "PPU_INVISIBILITY")
                     {
-						float lDuration = float.Parse(lCurrentPowerUp.Attributes["Duration"].Value);
+						float lDuration = float.Parse(lCurrentPowerUp.Attributes["Duration"].Value, CultureInfo.InvariantCulture);
 						lObject = new InvisibilityPowerUpUsable(lObjectID, lName , lDescription, lCost, lUnlocked, lSpriteName, lDuration);
 					}
 					
@@ -151,15 +152,18 @@ public class BuyableObjectsFactory
                 {
 					if (lPowerUpTypeString == "PPU_SPEEDUP")
                     {
-						float lPower = float.Parse(lCurrentPowerUp.Attributes["Power"].Value);
+						float lPower = float.Parse(lCurrentPowerUp.Attributes["Power"].Value, CultureInfo.InvariantCulture);
 						lObject = new SpeedUpPermanentPowerUp(lObjectID, lName , lDescription, lCost, lUnlocked, lSpriteName, lPower);
 					}
                     else if (lPowerUpTypeString == "PPU_SILENCE")
                     {
-						float lSilencePerc = float.Parse(lCurrentPowerUp.Attributes["SilentPerc"].Value);
+						float lSilencePerc = float.Parse(lCurrentPowerUp.Attributes["SilentPerc"].Value, CultureInfo.InvariantCulture);
 					}
 					
-					m_aPowerUpPermanent.Add(lObject);
+					if (lObject != null)
+					{
+						m_aPowerUpPermanent.Add(lObject);
+					}
 				}
 			}
 			

@@ -141,24 +141,24 @@ public class ScrollOptionMenu : MonoBehaviour
             StaticGameSettings.MusicOn = false;
             m_goSoundButton.GetComponent<UIButton>().normalSprite = "musica_off";
             m_goSoundButton.GetComponent<UISprite>().spriteName = "musica_off";
-            GameObject cAS = GameObject.Find("AudioSpeaker").gameObject;
+            GameObject cAS = GameObject.Find("AudioSpeaker");
             if (cAS != null)
             {
                 cAS.GetComponent<AudioSource>().volume = 0.0f;
-                PlayerPrefs.SetInt("Music", 0);
             }
+            PlayerPrefs.SetInt("Music", 0);
         }
         else
         {
             StaticGameSettings.MusicOn = true;
             m_goSoundButton.GetComponent<UIButton>().normalSprite = "musica_on";
             m_goSoundButton.GetComponent<UISprite>().spriteName = "musica_on";
-            GameObject cAS = GameObject.Find("AudioSpeaker").gameObject;
+            GameObject cAS = GameObject.Find("AudioSpeaker");
             if (cAS != null)
             {
                 cAS.GetComponent<AudioSource>().volume = StaticGameSettings.MaxVolume;
-                PlayerPrefs.SetInt("Music", 1);
             }
+            PlayerPrefs.SetInt("Music", 1);
         }
 
         PlayerPrefs.Save();
@@ -171,26 +171,26 @@ public class ScrollOptionMenu : MonoBehaviour
             StaticGameSettings.FxOn = false;
             m_goFxButton.GetComponent<UIButton>().normalSprite = "audio_fx_off";
             m_goFxButton.GetComponent<UISprite>().spriteName = "audio_fx_off";
-            GameObject cAS = GameObject.Find("AudioSpeaker").gameObject;
+            GameObject cAS = GameObject.Find("AudioSpeaker");
             if (cAS != null)
             {
                 Transform cSFX = cAS.transform.FindChild("SoundEffect");
                 cSFX.GetComponent<AudioSource>().volume = 0.0f;
-                PlayerPrefs.SetInt("Fx", 0);
             }
+            PlayerPrefs.SetInt("Fx", 0);
         }
         else
         {
             StaticGameSettings.FxOn = true;
             m_goFxButton.GetComponent<UIButton>().normalSprite = "audio_fx_on";
             m_goFxButton.GetComponent<UISprite>().spriteName = "audio_fx_on";
-            GameObject cAS = GameObject.Find("AudioSpeaker").gameObject;
+            GameObject cAS = GameObject.Find("AudioSpeaker");
             if (cAS != null)
             {
                 Transform cSFX = cAS.transform.FindChild("SoundEffect");
                 cSFX.GetComponent<AudioSource>().volume = StaticGameSettings.MaxVolume;
-                PlayerPrefs.SetInt("Fx", 1);
             }
+            PlayerPrefs.SetInt("Fx", 1);
         }
 
         PlayerPrefs.Save();

@@ -123,7 +123,7 @@ public class ShopGUIManager : MonoBehaviour
 
         m_iPageNumbers = aToUse.Count / m_aEntriesSlot.Length;
         int iStart = 0;
-        int iEnd = m_iPageNumbers + m_aEntriesSlot.Length;
+        int iEnd = iStart + m_aEntriesSlot.Length;
 
         if (iEnd > aToUse.Count)
         {
@@ -179,6 +179,7 @@ public class ShopGUIManager : MonoBehaviour
         if (m_enCurrenState == GUISHOPSTATE.DETAILS)
         {
             NGUITools.SetActive(m_goEntryDetails, false);
+            m_enCurrenState = (m_boCurrentObjectSelected.Type == BuyableObject.OBJECTTYPE.OT_POWERUP_PERMANENT) ? GUISHOPSTATE.POWERUP_PERMANENT : GUISHOPSTATE.POWERUP_USABLE;
         }
         else
         {
@@ -210,6 +211,11 @@ public class ShopGUIManager : MonoBehaviour
 
         if( m_spuPowerUpSlotCurrent.IsEmpty == true )
         {
+            if (m_boCurrentObjectSelected == null)
+            {
+                return;
+            }
+
             if (m_boCurrentObjectSelected.Type == BuyableObject.OBJECTTYPE.OT_POWERUP_PERMANENT)
             {
                 if (m_boCurrentObjectSelected.UnLocked == true)
@@ -227,7 +233,7 @@ public class ShopGUIManager : MonoBehaviour
                 }
                 else
                 {
-                    if (m_boCurrentObjectSelected.Cost < UserPropertiesManager.Coins)
+                    if (m_boCurrentObjectSelected.Cost <= UserPropertiesManager.Coins)
                     {
                         ShowWindowsMessage("Are you sure?", true, true);
                         m_enRequestType = REQUESTCONFIRMTYPE.RCT_BUYOBJECT_PERMANENT;
@@ -241,7 +247,7 @@ public class ShopGUIManager : MonoBehaviour
             }
             else if (m_boCurrentObjectSelected.Type == BuyableObject.OBJECTTYPE.OT_POWERUP_USABLE)
             {
-                if (m_boCurrentObjectSelected.Cost < UserPropertiesManager.Coins)
+                if (m_boCurrentObjectSelected.Cost <= UserPropertiesManager.Coins)
                 {
                     ShowWindowsMessage("Are you sure?", true, true);
                     m_enRequestType = REQUESTCONFIRMTYPE.RCT_BUYOBJECT_USABLE;

@@ -158,6 +158,7 @@ public class WorldAndLevelSelectionGUIManager : MonoBehaviour
 		NGUITools.SetActive(m_guiWorldSelectionGroup,false);
 		NGUITools.SetActive(m_guiLevelSelectionGroup,true);
 		
+		m_iPageCount = 0;
 		UpdateAndFillGameLevelsSlots();
 		
 	}

@@ -1,4 +1,6 @@
 // The screens before a level, driven through the host as a player would (jobs 1-10 and 26 of DESIGN.md).
+using System.Globalization;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -139,6 +141,7 @@ public class MenuTests
 		cLevel.NumberOfRupeeTaken = 3;
 		cLevel.StealthThropy = true;
 		WorldGameLevelManager.SaveLevelInformation(cLevel);
+		File.WriteAllText(Path.Combine(g.DataPath, "GameData.xml"), g.SavedData().Replace("</LEVELS>", "<LEVEL Name=\"CryptLevel\" World=\"2\" Unlocked=\"1\" Cost=\"0\" BestTime=\"999999\" RupeeTaken=\"0\" RupeeInLevel=\"3\" EnemiesKilled=\"0\" EnemiesInLevel=\"2\" StealthThropy=\"0\" /></LEVELS>"));
 		g.Restart();
 		ToLevels(g);
 		g.Run("click WorldButton");
@@ -160,6 +163,10 @@ public class MenuTests
 		sShown = g.Shown();
 		Assert.Contains("BestTimeLabel: \"--:--:--\"", sShown);
 		Assert.Contains("CostLabel: \"2500\"\n  BuyLevelButton: [buy]", sShown);
+		g.Run("click BackToLevelsButton", "click NextPageButton", "click BackToWorldsButton", "click NextWorldButton", "click WorldButton");
+		sShown = g.Shown();
+		Assert.Contains("LevelSlot1: [level]", sShown);
+		Assert.DoesNotContain("PrevPageButton", sShown);
 		g.NoErrors();
 	}
 
@@ -197,6 +204,7 @@ public class MenuTests
 		g.Run("click BtnCancel");
 		Assert.Equal(500, UserPropertiesManager.Coins);
 		Assert.True(BuyableObjectsFactory.Slot3.IsEmpty);
+		To(g, "MainMenuScreen", "click BackButton", "click BackButton");
 		g.NoErrors();
 	}
 
@@ -258,6 +266,32 @@ public class MenuTests
 		Assert.Contains("Entry1/CostIcon: [coin]\n  Entry1/CostIcon/Label: \"100\"", g.Shown());
 		To(g, "MainMenuScreen", "click HomeButton");
 		g.NoErrors();
+	}
+
+	[Fact]
+	public void ShopReadsADataFileWithMoreItemsThanEntriesDecimalsAndAnAbilityItCantBuildUnderACommaCulture()
+	{
+		using var g = new Game();
+		CultureInfo cCulture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("it-IT");
+		try
+		{
+			string sPotion = "<POWERUP id=\"N\" Type=\"OT_POWERUP_USABLE\" TypeID=\"PPU_SPEEDUP\" Name=\"Quick potion\" Description=\"-\" Cost=\"50\" Unlocked=\"0\" SpriteName=\"powerup_speed\" Duration=\"7.5\" Power=\"25\" />";
+			string sAbility = "<POWERUP id=\"8\" Type=\"OT_POWERUP_PERMANENT\" TypeID=\"PPU_SILENCE\" Name=\"Soft soles\" Description=\"-\" Cost=\"300\" Unlocked=\"0\" SpriteName=\"ability_silence\" Duration=\"0\" Power=\"0\" SilentPerc=\"50\" />";
+			string sData = (Resources.Load("GameData") as TextAsset).text.Replace("</POWERUPS>", sPotion.Replace("\"N\"", "\"6\"") + sPotion.Replace("\"N\"", "\"7\"") + sAbility + "</POWERUPS>");
+			File.WriteAllText(Path.Combine(g.DataPath, "GameData.xml"), sData);
+			g.Restart();
+			ToShop(g);
+			Assert.Contains("Entry4/Label: \"Quick potion\"", g.Shown());
+			Assert.Equal(7.5f, ((PowerUpUsable)BuyableObjectsFactory.UsablePowerUps[3]).Duration);
+			g.Run("click AbilitiesButton");
+			Assert.DoesNotContain("Entry3", g.Shown());
+			g.NoErrors();
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = cCulture;
+		}
 	}
 
 	[Fact]
