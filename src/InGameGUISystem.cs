@@ -67,8 +67,9 @@ public class InGameGUISystem : MonoBehaviour
 	{
 		if(m_bIsCoinAnStarted &&  Time.time > m_fCoinNextTime)
 		{
-			int lNumber =  (int) Mathf.Lerp(m_iCoinsCurrentValue, m_iCointsToReach, Time.time);
+			int lNumber =  Mathf.CeilToInt(Mathf.Lerp(m_iCoinsCurrentValue, m_iCointsToReach, Time.deltaTime));
 			m_uiCoinsLabel.text =  lNumber.ToString() + " coins";
+			m_iCoinsCurrentValue = lNumber;
 			
 			if(m_iCointsToReach == m_iCoinsCurrentValue)
 			{

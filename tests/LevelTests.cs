@@ -162,6 +162,7 @@ public class LevelTests
 		RunToTheEnd(g);
 		Assert.Contains("OutroLevelGameState::Init()", g.Printed());
 		Assert.True(Vector3.Distance(Pos("Protagonist"), Pos("EndAnimationPoint")) <= 1, "the knight walks on to the end animation point");
+		g.Run("seconds 1");
 		string sShown = g.Shown();
 		Assert.Contains("CoinsTakenLabel: \"525 coins\"", sShown); // 500 + level 5 + record 5 + stealth 5 + 2 coins x 5
 		Assert.Contains("TimeLabel: \"" + Status().CurrentTimeInString + "\"\n  NewRecordLabel: \"new record\"", sShown);
@@ -198,6 +199,7 @@ public class LevelTests
 		g.Run("click ResumeButton", "click PowerUpSlot3", "seconds 3");
 		Assert.Contains("PowerUpSlot3: [empty_slot]\n  PowerUpSlot3/CountDown: \"\"", g.Shown()); // an empty slot does nothing
 		RunToTheEnd(g);
+		g.Run("seconds 1");
 		string sShown = g.Shown();
 		Assert.Contains("CoinsTakenLabel: \"545 coins\"", sShown); // 525 + level 5 + stealth 5 + 2 coins x 5, no record
 		Assert.DoesNotContain("NewRecordLabel", sShown);
