@@ -83,6 +83,8 @@ public class GameLevelInfo
 		}
         set {
             m_sMyBestTime = value;
+            string[] aParts = value.Split(':');
+            MyBestTimeInMilliseconds = (value == "--:--:--") ? 999999 : int.Parse(aParts[0]) * 60 + int.Parse(aParts[1]) + int.Parse(aParts[2]) / 1000.0f;
         }
     }
 	
