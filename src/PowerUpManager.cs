@@ -184,7 +184,8 @@ public class PowerUpManager : ISubjectObserver
 				}
 				else if(slot.BuyableObjectAttached.Type == BuyableObject.OBJECTTYPE.OT_POWERUP_PERMANENT)
 				{
-					//do nothing...
+					// un permanente non si consuma: lo slot non resta attivo, e a fine livello non si svuota
+					slot.IsActive = false;
 				}
 			}
 		}

@@ -28,6 +28,14 @@ public class Game : IDisposable
 
 	public void Run(params string[] iCommands) { Host.Run(iCommands); }
 
+	/** A new start on the shipped data with iOld changed to iNew, e.g. a slot's power-up. */
+	public void RestartWithData(string iOld, string iNew)
+	{
+		string sData = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "GameData.xml"));
+		File.WriteAllText(Path.Combine(DataPath, "GameData.xml"), sData.Replace(iOld, iNew));
+		Restart();
+	}
+
 	/** The game's saved data file as it stands now. */
 	public string SavedData() { return File.ReadAllText(Path.Combine(DataPath, "GameData.xml")); }
 

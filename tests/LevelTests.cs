@@ -182,9 +182,10 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void ASlowerReplayKeepsTheBestTimeEarnsNoRecordCoinsPauseShowsTheRecordAnEmptySlotDoesNothing()
+	public void ASlowerReplayKeepsTheBestTimeEarnsNoRecordCoinsPauseShowsTheRecordEmptyAndAbilitySlotsDoNothing()
 	{
 		using var g = new Game();
+		g.RestartWithData("Slot2=\"2\"", "Slot2=\"4\"");
 		g.StartLevel("TrapsLevel");
 		g.Play();
 		RunToTheEnd(g);
@@ -195,9 +196,11 @@ public class LevelTests
 		Until(g, () => Status().CurrentState == GameplayStatus.GAMEPLAYSTATUS.GMS_SNEAKING, 10);
 		g.Run("click PauseButton");
 		Assert.Contains("BestTimeLabel: \"" + sBest + "\"\n  EnemyKilledIcon: [kill_icon]\n  ResultDescription: \"0/0\"\n  RupeeTaken1: [coin]\n  RupeeTaken2: [coin]\n  RupeeTaken3: [coin_off]\n  StealthThropyIcon: [stealth_icon]", g.Shown());
-		g.Run("click ResumeButton", "click PowerUpSlot3", "seconds 3");
-		Assert.Contains("PowerUpSlot3: [empty_slot]\n  PowerUpSlot3/CountDown: \"\"", g.Shown()); // an empty slot does nothing
+		g.Run("click ResumeButton", "click PowerUpSlot2", "click PowerUpSlot3", "seconds 3");
+		// an empty slot does nothing, nor does one holding a permanent ability, which stays in it after the level
+		Assert.Contains("PowerUpSlot2: [ability_speed]\n  PowerUpSlot2/CountDown: \"\"\n  PowerUpSlot3: [empty_slot]\n  PowerUpSlot3/CountDown: \"\"", g.Shown());
 		RunToTheEnd(g);
+		Assert.Contains("Slot2=\"4\"", g.SavedData());
 		string sShown = g.Shown();
 		Assert.Contains("CoinsTakenLabel: \"545 coins\"", sShown); // 525 + level 5 + stealth 5 + 2 coins x 5, no record
 		Assert.DoesNotContain("NewRecordLabel", sShown);

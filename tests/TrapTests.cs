@@ -2,7 +2,6 @@
 // the knight runs left to the border (x -13), up the way round to a lane's z, then right to its trap.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -113,9 +112,7 @@ public class TrapTests
 	public void SlotPowerUpsTakeEffectCountDownEndEmptyTheirSlotsAndTheLevelEndSavesThem()
 	{
 		using var g = new Game();
-		string sData = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "GameData.xml"));
-		File.WriteAllText(Path.Combine(g.DataPath, "GameData.xml"), sData.Replace("Slot3=\"0\"", "Slot3=\"3\""));
-		g.Restart();
+		g.RestartWithData("Slot3=\"0\"", "Slot3=\"3\"");
 		g.StartLevel("GuardsLevel");
 		g.Play();
 		HearProtagonistAIBehaviour cHear = GameObject.Find("Skeleton1").GetComponent<HearProtagonistAIBehaviour>();
