@@ -56,7 +56,7 @@ public class FlyingBombBehaviour : ISubjectObserver {
 	private void PerformCollision()
 	{
 		float fDist = (m_goProtagonist.transform.position - transform.position).sqrMagnitude;
-		if (fDist < m_fRadius)
+		if (fDist < m_fRadius * m_fRadius)
 		{
 			m_cGameplayStatus.SendGameplayMessage(GameplayStatus.GAMEPLAYMESSAGES.GPM_SPIKEBOMBHITPLAYER, m_saStateArgment);
 		}

@@ -72,7 +72,7 @@ public class TrapTests
 		ToLane(g, 19.5f, -7.7f);
 		Until(g, () => !Playing(), 15);
 		Assert.Equal("BombExplotion", GameObject.Find("AnimationFeedback").renderer.material.mainTexture.name);
-		Assert.True(Vector3.Distance(Pos("FlyingBomb1"), Pos("Protagonist")) < 2.3f);
+		Assert.InRange(Vector3.Distance(Pos("FlyingBomb1"), Pos("Protagonist")), 1.7f, 2); // caught on the edge of its radius, 2
 		DiesThenReplays(g, "GPM_SPIKEBOMBHITPLAYER", 3);
 
 		int n = g.Host.Output.Count;

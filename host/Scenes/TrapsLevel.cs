@@ -3,7 +3,7 @@
 //   z 9    SpikeTrap1 (tag spiketrap, x -6..-4): stepped on, its warning, 2 s later its spikes;
 //   z 12.5 SpikeTrapInterval1 (x -6..-4): spikes off 2 s, warning 1 s, on 2 s, and again;
 //   z 16   Axe1 hung at (-5,3,16), its blade swinging across x -7.4..-2.6;
-//   z 19.5 FlyingBomb1 flying between x 6 and -7 (BombPoint1, BombPoint2), 1 s wait at each end;
+//   z 19.5 FlyingBomb1 flying between x 6 and -7 (BombPoint1, BombPoint2), 1 s wait at each end, hitting within 2;
 //   z 23   ActionButton1 at (-6,0,23), which opens Door1 at (4,1,23);
 //   z 26.5 FallPlane1 (tag fallplane), a pit x -7..-1, z 25..28, crossed by the platform FlyPlane1 (x -6..-1).
 // BansheeLevel: PowerUpSpeed, PowerUpSilence, PowerUpInvisibility at x -7, z 16, 20, 24 (5 s each, by PowerUp).
@@ -30,6 +30,7 @@ public static partial class Scenes
 		goBomb.AddComponent<MeshRenderer>();
 		FlyingBombBehaviour cBomb = goBomb.AddComponent<FlyingBombBehaviour>();
 		cBomb.m_fSpeed = 2;
+		cBomb.m_fRadius = 2;
 		cBomb.m_aPath = new GameObject[] { Make("BombPoint1", null, -7, 1, 19.5f), Make("BombPoint2", null, 6, 1, 19.5f) };
 		cBomb.m_aPathTime = new float[] { 1, 1 };
 
