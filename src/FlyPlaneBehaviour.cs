@@ -42,7 +42,7 @@ public class FlyPlaneBehaviour : ISubjectObserver {
 	{
 		if (!m_bPositionReached)
 		{
-			transform.Translate((m_vDirectionToGo * Time.deltaTime * m_fSpeed));
+			transform.Translate((m_vDirectionToGo * Time.deltaTime * m_fSpeed), Space.World);
 			if ((transform.position - m_aPath[m_iCurrentIndex].transform.position).sqrMagnitude < 0.5f)
 			{
 				m_iCurrentIndex++;

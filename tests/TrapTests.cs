@@ -55,6 +55,7 @@ public class TrapTests
 		for (int i = 0; i < 165; i++, g.Host.Frames(1))
 			if (lCycle.Last() != Spikes("SpikeTrapInterval1")) lCycle.Add(Spikes("SpikeTrapInterval1"));
 		Assert.Equal("off warning on warning", string.Join(" ", lCycle));
+		Assert.Equal("(-3.9, 0.2, 26.5)", Pos("FlyPlane1").ToString()); // the turned platform went to FlyPoint1 (x -2), waited and comes back
 
 		ToLane(g, 9, -5.3f);
 		Until(g, () => Spikes("SpikeTrap1") == "warning", 0.6f);

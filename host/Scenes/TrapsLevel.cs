@@ -5,7 +5,7 @@
 //   z 16   Axe1 hung at (-5,3,16), its blade swinging across x -7.4..-2.6;
 //   z 19.5 FlyingBomb1 flying between x 6 and -7 (BombPoint1, BombPoint2), 1 s wait at each end, hitting within 2;
 //   z 23   ActionButton1 at (-6,0,23), which opens Door1 at (4,1,23);
-//   z 26.5 FallPlane1 (tag fallplane), a pit x -7..-1, z 25..28, crossed by the platform FlyPlane1 (x -6..-1).
+//   z 26.5 FallPlane1 (tag fallplane), a pit x -7..-1, z 25..28, crossed by the platform FlyPlane1 (x -6..-1, turned 90 degrees).
 // BansheeLevel: PowerUpSpeed, PowerUpSilence, PowerUpInvisibility at x -7, z 16, 20, 24 (5 s each, by PowerUp).
 using UnityEngine;
 
@@ -48,6 +48,7 @@ public static partial class Scenes
 		goPit.AddComponent<BoxCollider>().size = new Vector3(6, 0.1f, 3);
 		GameObject goPlatform = Make("FlyPlane1", null, -5, 0.15f, 26.5f);
 		goPlatform.AddComponent<MeshRenderer>();
+		goPlatform.transform.rotation = Quaternion.Euler(0, 90, 0);
 		goPlatform.AddComponent<BoxCollider>().size = new Vector3(2, 0.1f, 2);
 		FlyPlaneBehaviour cPlatform = goPlatform.AddComponent<FlyPlaneBehaviour>();
 		cPlatform.m_aPath = new GameObject[] { Make("FlyPoint1", null, -2, 0.15f, 26.5f), Make("FlyPoint2", null, -5, 0.15f, 26.5f) };
