@@ -40,6 +40,7 @@ public class ActionPointButton : MonoBehaviour
             if( (this.transform.position - m_goProtagonist.transform.position).sqrMagnitude < m_fDistance)
             {
                 m_bIsActive = false;
+                if (m_enActionTypeID == ACTIONBUTTONTYPE.ABT_OPENDOOR)
                 m_gsGameplayStatus.SendGameplayMessage(GameplayStatus.GAMEPLAYMESSAGES.GPM_ACTIONBUTTONPRESSED_OPENDOOR, m_saArgumentToSend);
             }
         }

@@ -91,6 +91,7 @@ public class TrapTests
 		g.StartLevel("TrapsLevel");
 		g.Play();
 		ToLane(g, 23, -6);
+		Assert.True(Pos("Protagonist").x > -8, "the trap button passed on the way (x -9) opens no door");
 		Assert.Equal(GameplayStatus.GAMEPLAYSTATUS.GMS_OPENDOORPRESENTATION, Status().CurrentState);
 		float fStartX = Pos("Main Camera").x;
 		string sTime = Label("TimerLabel");

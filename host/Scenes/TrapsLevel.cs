@@ -4,7 +4,7 @@
 //   z 12.5 SpikeTrapInterval1 (x -6..-4): spikes off 2 s, warning 1 s, on 2 s, and again;
 //   z 16   Axe1 hung at (-5,3,16), its blade swinging across x -7.4..-2.6;
 //   z 19.5 FlyingBomb1 flying between x 6 and -7 (BombPoint1, BombPoint2), 1 s wait at each end, hitting within 2;
-//   z 23   ActionButton1 at (-6,0,23), which opens Door1 at (4,1,23);
+//   z 23   ActionButton1 at (-6,0,23), which opens Door1 at (4,1,23), passing ActionButton2 at x -9, a trap button;
 //   z 26.5 FallPlane1 (tag fallplane), a pit x -7..-1, z 25..28, crossed by the platform FlyPlane1 (x -6..-1, turned 90 degrees).
 // BansheeLevel: PowerUpSpeed, PowerUpSilence, PowerUpInvisibility at x -7, z 16, 20, 24 (5 s each, by PowerUp).
 using UnityEngine;
@@ -42,6 +42,9 @@ public static partial class Scenes
 		goButton.AddComponent<MeshRenderer>();
 		Make("gradiente_pulsante_porta", goButton, 0, 0.1f, 0).AddComponent<MeshRenderer>();
 		goButton.AddComponent<ActionPointButton>().m_goDestinations = new GameObject[] { goDoor };
+		ActionPointButton cTrapButton = Make("ActionButton2", null, -9, 0, 23).AddComponent<ActionPointButton>();
+		cTrapButton.m_enActionTypeID = ActionPointButton.ACTIONBUTTONTYPE.ABT_ACTIVETRAP;
+		cTrapButton.m_goDestinations = new GameObject[0];
 
 		GameObject goPit = Make("FallPlane1", null, -4, 0.05f, 26.5f, "fallplane");
 		goPit.AddComponent<MeshRenderer>();
