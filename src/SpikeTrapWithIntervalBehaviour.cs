@@ -52,8 +52,9 @@ public class SpikeTrapWithIntervalBehaviour : ISubjectObserver
         else
         {
             m_enCurrentState = SPIKESTATE.SS_ON;
+            m_goSpikeNode.transform.localPosition = m_vSpikeOnPos;
         }
-        m_vPositionToReach = m_vSpikeOffPos;
+        m_vPositionToReach = m_goSpikeNode.transform.localPosition;
         m_vInterPos = m_vPositionToReach;
 	}
 	

@@ -54,7 +54,7 @@ public class TrapTests
 		List<string> lCycle = new List<string> { Spikes("SpikeTrapInterval1") };
 		for (int i = 0; i < 165; i++, g.Host.Frames(1))
 			if (lCycle.Last() != Spikes("SpikeTrapInterval1")) lCycle.Add(Spikes("SpikeTrapInterval1"));
-		Assert.Equal("off warning on warning", string.Join(" ", lCycle));
+		Assert.Equal("on warning off warning", string.Join(" ", lCycle));
 		Assert.Equal("(-3.9, 0.2, 26.5)", Pos("FlyPlane1").ToString()); // the turned platform went to FlyPoint1 (x -2), waited and comes back
 
 		ToLane(g, 9, -5.3f);

@@ -1,7 +1,7 @@
 // The traps and the door of TrapsLevel, and the power-up pickups of BansheeLevel (layout: top of LevelScenes.cs).
 // TrapsLevel: one trap a lane of the free area, each reached from the way round (x -13) going +x:
 //   z 9    SpikeTrap1 (tag spiketrap, x -6..-4): stepped on, its warning, 2 s later its spikes;
-//   z 12.5 SpikeTrapInterval1 (x -6..-4): spikes off 2 s, warning 1 s, on 2 s, and again;
+//   z 12.5 SpikeTrapInterval1 (x -6..-4): spikes on 2 s, warning 1 s, off 2 s, warning 1 s, and again;
 //   z 16   Axe1 hung at (-5,3,16), its blade swinging across x -7.4..-2.6;
 //   z 19.5 FlyingBomb1 flying between x 6 and -7 (BombPoint1, BombPoint2), 1 s wait at each end, hitting within 2;
 //   z 23   ActionButton1 at (-6,0,23), which opens Door1 at (4,1,23), passing ActionButton2 at x -9, a trap button;
@@ -16,7 +16,7 @@ public static partial class Scenes
 		Spikes("SpikeTrap1", 9, "spiketrap").AddComponent<SpikeTrapBehaviour>();
 		GameObject goInterval = Spikes("SpikeTrapInterval1", 12.5f, "Untagged");
 		goInterval.AddComponent<AudioSource>().clip = new AudioClip { name = "spikes" };
-		goInterval.AddComponent<SpikeTrapWithIntervalBehaviour>().m_bStartOff = true;
+		goInterval.AddComponent<SpikeTrapWithIntervalBehaviour>();
 
 		// la scure: il perno ruota attorno a z, la lama (ascia) pende 2 unità sotto
 		GameObject goAxe = Make("Axe1", null, -5, 3, 16);
