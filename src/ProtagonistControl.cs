@@ -125,9 +125,8 @@ public class ProtagonistControl : MonoBehaviour
 			m_vForward.x = Mathf.Lerp(m_vForward.x, m_vDirection.x, Time.deltaTime*30.2f);
 			m_vForward.z = Mathf.Lerp(m_vForward.z, m_vDirection.z, Time.deltaTime*30.2f);
 			
-			// Turning is skipped when x is 0, so standing keeps the last facing and a push
-			// straight along z does not turn the hero.
-			if(m_vDirection.x != 0)
+			// Turning is skipped when the direction is zero, so standing keeps the last facing.
+			if(m_vDirection.x != 0 || m_vDirection.z != 0)
 			transform.forward = m_vDirection;
 		
 		}

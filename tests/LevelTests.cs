@@ -70,6 +70,7 @@ public class LevelTests
 		Assert.Equal(vStop, Pos("Protagonist"));
 		Push(g, 0, 120, "3");
 		Assert.InRange(Pos("Protagonist").z, 4.9f, 5.2f);
+		Assert.Equal(Vector3.forward, GameObject.Find("Protagonist").transform.forward); // turned to the straight push up
 		Assert.Equal(Pos("Protagonist").x, Pos("Main Camera").x);
 		Assert.InRange(Pos("Protagonist").z - Pos("Main Camera").z, 5.9f, 6.6f);
 		g.NoErrors();
