@@ -554,7 +554,7 @@ public class ProtagonistState : ISubjectObserver {
                 m_mCurrentMaterial.SetFloat("_Outline", 0.002f);
 
 
-                m_bPerformPowerUpEnding = true;
+                m_bPerformPowerUpEnding = false;
                 m_cPowerUpTaken = GameplayStatus.GAMEPLAYMESSAGES.GPM_POWERUPSPEEDTAKEN;
 
                 float lChangeValue = float.Parse(iPlusArgments.Argments[1] as string);
@@ -587,13 +587,13 @@ public class ProtagonistState : ISubjectObserver {
                 m_mCurrentMaterial.SetFloat("_Outline", 0.002f);
 
 
-                m_bPerformPowerUpEnding = true;
+                m_bPerformPowerUpEnding = false;
                 m_cPowerUpTaken = GameplayStatus.GAMEPLAYMESSAGES.GPM_POWERUPSILENCETAKEN;
                 break;
             // Invisibility changes only the shader and the blink, not the state or the speed.
             case GameplayStatus.GAMEPLAYMESSAGES.GPM_POWERUPINVISIBILITYTAKEN:
                 m_mCurrentMaterial.shader = Shader.Find("Unlit/Transparent");
-                m_bPerformPowerUpEnding = true;
+                m_bPerformPowerUpEnding = false;
                 m_cPowerUpTaken = GameplayStatus.GAMEPLAYMESSAGES.GPM_POWERUPINVISIBILITYTAKEN;
                 break;
             case GameplayStatus.GAMEPLAYMESSAGES.GPM_POWERUPINVISIBILITYEND:

@@ -129,9 +129,9 @@ public class TrapTests
 		g.Run("click PowerUpSlot1");
 		Assert.Equal("10", Label("PowerUpSlot1/CountDown"));
 		Assert.Equal(Color.yellow, Armour().Properties["_OutlineColor"]);
-		Until(g, () => Armour().shader.name == "Outlined/Diffuse", 0.5f);
 		Assert.InRange(Run10(), 2.6f, 2.8f);
-		g.Run("seconds 0.5", "click PowerUpSlot1");
+		Assert.Equal("Outlined/Diffuse", Armour().shader.name);
+		g.Run("seconds 0.7", "click PowerUpSlot1");
 		Assert.Equal("9", Label("PowerUpSlot1/CountDown"));
 		Assert.Single(g.Printed().Split('\n'), l => l.Contains("GPM_POWERUPSPEEDTAKEN"));
 
@@ -171,10 +171,14 @@ public class TrapTests
 		g.Run("touch 300 300", "frames 1", "touch 200 300", "frames 10", "untouch", "frames 1");
 		Assert.InRange(x - Pos("Protagonist").x, 2.6f, 2.8f);
 
-		Until(g, () => g.Printed().Contains("GPM_POWERUPABOUTTOEND"), 2);
-		HashSet<string> hShaders = new HashSet<string>();
-		for (int i = 0; i < 120 && !g.Printed().Contains("GPM_POWERUPSPEEDEND"); i++, g.Host.Frames(1)) hShaders.Add(Armour().shader.name);
-		Assert.Equal(new HashSet<string> { "Outlined/Diffuse", "Reflective/Specular" }, hShaders);
+		Func<string, HashSet<string>> ShadersUntil = iMessage =>
+		{
+			HashSet<string> hShaders = new HashSet<string>();
+			for (int i = 0; i < 120 && !g.Printed().Contains(iMessage); i++, g.Host.Frames(1)) hShaders.Add(Armour().shader.name);
+			return hShaders;
+		};
+		Assert.Equal(new HashSet<string> { "Outlined/Diffuse" }, ShadersUntil("GPM_POWERUPABOUTTOEND"));
+		Assert.Equal(new HashSet<string> { "Outlined/Diffuse", "Reflective/Specular" }, ShadersUntil("GPM_POWERUPSPEEDEND"));
 		Assert.Contains("GPM_POWERUPSPEEDEND", g.Printed());
 		g.Run("seconds 1");
 		Assert.Equal("Reflective/Specular", Armour().shader.name);
