@@ -7,6 +7,7 @@ public class TimeCountManager
 {
 	float m_fStartTime;
 	float m_fPauseTime;
+	float m_fPauseStart = -1;
 	/// <summary>
 	/// Time count constructor
 	/// </summary>
@@ -16,7 +17,7 @@ public class TimeCountManager
 	{
 		get
 		{
-			return Time.time - m_fStartTime - m_fPauseTime;
+			return (m_fPauseStart < 0 ? Time.time : m_fPauseStart) - m_fStartTime - m_fPauseTime;
 		}
 	}
 	public void Start()
@@ -25,11 +26,12 @@ public class TimeCountManager
 	}
 	public void Pause()
 	{
-		m_fPauseTime = Time.time;
+		m_fPauseStart = Time.time;
 	}
 	public void UnPause()
 	{
-	
+		m_fPauseTime += Time.time - m_fPauseStart;
+		m_fPauseStart = -1;
 	}
 	public void Stop()
 	{
