@@ -37,6 +37,7 @@ public class AllarmGameState : IGameState {
 		m_cGameplayStatus = GameObject.Find("Level").GetComponent<GameplayStatus>();
 		
 		m_fTimeSnap = Time.time + m_fAllarmStateDuration;
+		m_fHalfTime = 0;
 
 		m_cMainCamera = Camera.main;
 		m_vCurrentCameraPosition = m_cMainCamera.transform.position;
