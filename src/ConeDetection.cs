@@ -216,7 +216,7 @@ public class ConeDetection : SubjectAIObjserver
             return true;
         }
 
-        if(l_vVectorToTarget.sqrMagnitude < m_fConeLenghtFixed &&  l_vVectorToTarget.sqrMagnitude > m_vStartDistanceCone)
+        if(l_vVectorToTarget.sqrMagnitude < m_fConeLenghtFixed &&  l_vVectorToTarget.sqrMagnitude > m_vStartDistanceCone*m_vStartDistanceCone)
         {
             l_vVectorToTarget.y = 0;
             if(Vector3.Angle(transform.forward, l_vVectorToTarget) < m_AngleOfView*2)
