@@ -258,7 +258,7 @@ public class GameplayStatus : MonoBehaviour
 	
 	public void Update()
 	{
-        if (Input.GetKeyDown(KeyCode.A))
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.A))
 		{
 			SendGameplayMessage(GAMEPLAYMESSAGES.GPM_ALLARM, null);
 		}
@@ -272,7 +272,7 @@ public class GameplayStatus : MonoBehaviour
             this.PerformFixedCheckControls();
         }
 
-		if(Input.GetKey(KeyCode.B))
+		if(this.m_bIsGameStarted && Debug.isDebugBuild && Input.GetKey(KeyCode.B))
 		{
 			this.m_bIsGameStarted = false;
 			SendGameplayMessage(GAMEPLAYMESSAGES.GPM_LEVELCOMPLETED, null);

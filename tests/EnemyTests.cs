@@ -1,6 +1,7 @@
 // Guards and other enemies (jobs 14-17 of DESIGN.md), played through the host: the knight is moved with the touch stick
 // (a touch anchors it at (300,300); 130 px runs, 50 px sneaks), the attack is a touch on the right quarter.
 // Layout: host/Scenes/GuardsLevel.cs.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Game;
@@ -116,9 +117,10 @@ public class EnemyTests
 		using var g = new Game();
 		g.StartLevel("GuardsLevel");
 		g.Play();
-		g.Run("touch 900 300", "frames 1", "untouch", "seconds 1");
-		Assert.Contains("GPM_ATTACKFROMPLAYEROVER", g.Printed());
+		g.Run("touch 900 300", "frames 1", "untouch", "seconds 1", "key A", "seconds 1");
+		Assert.Equal(2, g.Printed().Split('\n').Count(l => l.Contains("GPM_ATTACKFROMPLAYEROVER"))); // the A key attacks too
 		Assert.DoesNotContain("GPM_PLAYERHITENEMY", g.Printed());
+		Assert.DoesNotContain("GPM_ALLARM", g.Printed());
 		// behind Skeleton2: run by at 4.5, sneak up to 2.5 from its back, strike
 		Stick(g, (-130, 0, 2), (0, 130, 4.7f), (130, 0, 1.54f), (0, -50, 1.23f));
 		g.Run("touch 900 300", "frames 1", "untouch");
