@@ -50,6 +50,7 @@ public class PatrollingAIBehaviour : SubjectAIObjserver {
         {
             m_PatrolCheckPoint = m_PatrolPath[m_PatrolCurrentStep];
             m_vDirectionToLook = m_PatrolCheckPoint.transform.position - this.transform.position;
+            m_vDirectionToLook.Normalize();
 			m_fTimeToWait = m_PatrolPathTiming[m_PatrolCurrentStep];
         }
         m_enAIBehaviour = GetComponent<EnemyAIBehaviour>();
