@@ -150,7 +150,7 @@ public class SkeletonAIBehaviour : EnemyAIBehaviour
     public override void SendStateMessage(GameplayStatus.GAMEPLAYMESSAGES iGameplayMessage, GameplayStatus.GAMEPLAYSTATUS iMessage, StateArgment iPlusArgments)
     {
 
-        if (EnemyState != ENEMY_STATE.ES_DEAD)
+        if (EnemyState != ENEMY_STATE.ES_DEAD && EnemyState != ENEMY_STATE.ES_DEAD_EXPLOTION)
         {
             switch (iGameplayMessage)
             {
