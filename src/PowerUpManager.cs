@@ -167,17 +167,17 @@ public class PowerUpManager : ISubjectObserver
 					
 					if(iSlot.GetComponent<SlotObjectSelection>().m_enSlot == SlotObjectSelection.SLOTNUM.SLOT_1)
 					{
-						m_puTimeMgr1.Start(int.Parse(m_saToSend.Argments[0] as string));
+						m_puTimeMgr1.Start((int)float.Parse(m_saToSend.Argments[0] as string));
 						m_bPowerUpStarted1 = true;
 					}
 					else if(iSlot.GetComponent<SlotObjectSelection>().m_enSlot == SlotObjectSelection.SLOTNUM.SLOT_2)
 					{
-						m_puTimeMgr2.Start(int.Parse(m_saToSend.Argments[0] as string));
+						m_puTimeMgr2.Start((int)float.Parse(m_saToSend.Argments[0] as string));
 						m_bPowerUpStarted2 = true;
 					}
 					else if(iSlot.GetComponent<SlotObjectSelection>().m_enSlot == SlotObjectSelection.SLOTNUM.SLOT_3)
 					{
-						m_puTimeMgr3.Start(int.Parse(m_saToSend.Argments[0] as string));
+						m_puTimeMgr3.Start((int)float.Parse(m_saToSend.Argments[0] as string));
 						m_bPowerUpStarted3 = true;
 					}
 					
