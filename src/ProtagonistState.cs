@@ -180,10 +180,10 @@ public class ProtagonistState : ISubjectObserver {
 	
 	// Update is called once per frame
 	public void Update () {
-        // This runs every frame, so volumes set in SendProtagonistStateMessage, such as 0.1 for
-        // sneaking, are replaced here on the next frame.
+        // This runs every frame and keeps the volumes set in SendProtagonistStateMessage: 0.1 while
+        // the sneak clip plays, the full volume otherwise.
         if (StaticGameSettings.FxOn)
-            this.GetComponent<AudioSource>().volume = StaticGameSettings.MaxVolume;
+            this.GetComponent<AudioSource>().volume = m_bSneakSoundPlay ? 0.1f : StaticGameSettings.MaxVolume;
         else
             this.GetComponent<AudioSource>().volume = 0;
 
@@ -267,9 +267,8 @@ public class ProtagonistState : ISubjectObserver {
             else if(m_rhRaycastHit.collider.tag == "spiketrap" && !m_bSpikeAlreadySetted)
             {
                 // The spike message carries the trap object's name as its only argument. While the
-                // ray keeps hitting the same spike, the latched check falls through to the final
-                // branch, which clears the latch, so the message goes out on every second check,
-                // about once a second.
+                // ray keeps hitting a spike, the latched check falls through to the final branch,
+                // which leaves the latch set, so the message goes out once per stay.
                 m_bSpikeAlreadySetted = true;
                 m_saArgment.Argments.Clear();
                 m_saArgment.AddArgment(m_rhRaycastHit.collider.name);
@@ -287,6 +286,7 @@ public class ProtagonistState : ISubjectObserver {
             }
             else
             {
+                if(m_rhRaycastHit.collider.tag != "spiketrap")
                 m_bSpikeAlreadySetted = false;
                 
                 if(m_bPuddleAlreadySetted)
