@@ -105,17 +105,18 @@ public class BalloonFeedbackBehaviour : ISubjectObserver {
 			case GameplayStatus.GAMEPLAYMESSAGES.GPM_ENEMYSLEEP_OFF:
 				if (iPlusArgments.Argments[0] as string == this.name)
 				{
-					m_bIsActive = true;
-					m_goFeedback.SetActive(true);
+					m_bIsActive = false;
+					m_goFeedback.SetActive(false);
 				}
 			break;
 			
 			case GameplayStatus.GAMEPLAYMESSAGES.GPM_ENEMYREACHEDSUSPECTEDPOS_END:
 			case GameplayStatus.GAMEPLAYMESSAGES.GPM_WARNINGENDED:
-				if (m_bDisactiveBalloon)
+				if (m_bDisactiveBalloon && iPlusArgments.Argments[0] as string == this.name)
 				{
 					m_bIsActive = true;
 					m_goFeedback.SetActive(false);
+					m_bDisactiveBalloon = false;
 				}
 				break;
 				
