@@ -418,6 +418,7 @@ public class GameplayStatus : MonoBehaviour
                 this.ChangeState(this.GetGameState(GAMEPLAYSTATUS.GMS_GAMEOVERSCENE), iMessage, iArgment);
 				break;
 			case GAMEPLAYMESSAGES.GPM_PLAYER_FALL:
+				m_guiTimer.stop();
 				this.ChangeState(this.GetGameState(GAMEPLAYSTATUS.GMS_FALLGAMEOVERSCENE),iMessage, iArgment);
 				break;
 			case GAMEPLAYMESSAGES.GPM_GAMEOVERSCENEENDED:
@@ -483,6 +484,7 @@ public class GameplayStatus : MonoBehaviour
             case GAMEPLAYMESSAGES.GPM_SPIKEHITPLAYER:
             case GAMEPLAYMESSAGES.GPM_AXEHITPLAYER:
             case GAMEPLAYMESSAGES.GPM_SPIKEBOMBHITPLAYER:
+                m_guiTimer.stop();
                 ChangeState(GetGameState(GAMEPLAYSTATUS.GMS_FALLGAMEOVERSCENE), iMessage, iArgment);
                 break;
             case GAMEPLAYMESSAGES.GPM_PLAYER_ON_PUDDLE:
