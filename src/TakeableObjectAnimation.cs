@@ -89,6 +89,7 @@ public class TakeableObjectAnimation : MonoBehaviour
 		m_vFakeAOScale.y = m_vCurrentPosition.y;
 		m_vFakeAOScale.x *= 0.4f;
 		m_vFakeAOScale.y *= 0.4f;
+		m_goFaceAO.transform.localScale = m_vFakeAOScale;
 	}
 
 	public void Taken()
