@@ -258,7 +258,7 @@ public class GameplayStatus : MonoBehaviour
 	
 	public void Update()
 	{
-        if (Input.GetKeyDown(KeyCode.A))
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.A))
 		{
 			SendGameplayMessage(GAMEPLAYMESSAGES.GPM_ALLARM, null);
 		}
@@ -272,7 +272,7 @@ public class GameplayStatus : MonoBehaviour
             this.PerformFixedCheckControls();
         }
 
-		if(Input.GetKey(KeyCode.B))
+		if(this.m_bIsGameStarted && Debug.isDebugBuild && Input.GetKey(KeyCode.B))
 		{
 			this.m_bIsGameStarted = false;
 			SendGameplayMessage(GAMEPLAYMESSAGES.GPM_LEVELCOMPLETED, null);
@@ -418,6 +418,7 @@ public class GameplayStatus : MonoBehaviour
                 this.ChangeState(this.GetGameState(GAMEPLAYSTATUS.GMS_GAMEOVERSCENE), iMessage, iArgment);
 				break;
 			case GAMEPLAYMESSAGES.GPM_PLAYER_FALL:
+				m_guiTimer.stop();
 				this.ChangeState(this.GetGameState(GAMEPLAYSTATUS.GMS_FALLGAMEOVERSCENE),iMessage, iArgment);
 				break;
 			case GAMEPLAYMESSAGES.GPM_GAMEOVERSCENEENDED:
@@ -483,6 +484,7 @@ public class GameplayStatus : MonoBehaviour
             case GAMEPLAYMESSAGES.GPM_SPIKEHITPLAYER:
             case GAMEPLAYMESSAGES.GPM_AXEHITPLAYER:
             case GAMEPLAYMESSAGES.GPM_SPIKEBOMBHITPLAYER:
+                m_guiTimer.stop();
                 ChangeState(GetGameState(GAMEPLAYSTATUS.GMS_FALLGAMEOVERSCENE), iMessage, iArgment);
                 break;
             case GAMEPLAYMESSAGES.GPM_PLAYER_ON_PUDDLE:

@@ -167,24 +167,25 @@ public class PowerUpManager : ISubjectObserver
 					
 					if(iSlot.GetComponent<SlotObjectSelection>().m_enSlot == SlotObjectSelection.SLOTNUM.SLOT_1)
 					{
-						m_puTimeMgr1.Start(int.Parse(m_saToSend.Argments[0] as string));
+						m_puTimeMgr1.Start((int)float.Parse(m_saToSend.Argments[0] as string));
 						m_bPowerUpStarted1 = true;
 					}
 					else if(iSlot.GetComponent<SlotObjectSelection>().m_enSlot == SlotObjectSelection.SLOTNUM.SLOT_2)
 					{
-						m_puTimeMgr2.Start(int.Parse(m_saToSend.Argments[0] as string));
+						m_puTimeMgr2.Start((int)float.Parse(m_saToSend.Argments[0] as string));
 						m_bPowerUpStarted2 = true;
 					}
 					else if(iSlot.GetComponent<SlotObjectSelection>().m_enSlot == SlotObjectSelection.SLOTNUM.SLOT_3)
 					{
-						m_puTimeMgr3.Start(int.Parse(m_saToSend.Argments[0] as string));
+						m_puTimeMgr3.Start((int)float.Parse(m_saToSend.Argments[0] as string));
 						m_bPowerUpStarted3 = true;
 					}
 					
 				}
 				else if(slot.BuyableObjectAttached.Type == BuyableObject.OBJECTTYPE.OT_POWERUP_PERMANENT)
 				{
-					//do nothing...
+					// un permanente non si consuma: lo slot non resta attivo, e a fine livello non si svuota
+					slot.IsActive = false;
 				}
 			}
 		}

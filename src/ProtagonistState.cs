@@ -180,10 +180,10 @@ public class ProtagonistState : ISubjectObserver {
 	
 	// Update is called once per frame
 	public void Update () {
-        // This runs every frame, so volumes set in SendProtagonistStateMessage, such as 0.1 for
-        // sneaking, are replaced here on the next frame.
+        // This runs every frame and keeps the volumes set in SendProtagonistStateMessage: 0.1 while
+        // the sneak clip plays, the full volume otherwise.
         if (StaticGameSettings.FxOn)
-            this.GetComponent<AudioSource>().volume = StaticGameSettings.MaxVolume;
+            this.GetComponent<AudioSource>().volume = m_bSneakSoundPlay ? 0.1f : StaticGameSettings.MaxVolume;
         else
             this.GetComponent<AudioSource>().volume = 0;
 
@@ -267,9 +267,8 @@ public class ProtagonistState : ISubjectObserver {
             else if(m_rhRaycastHit.collider.tag == "spiketrap" && !m_bSpikeAlreadySetted)
             {
                 // The spike message carries the trap object's name as its only argument. While the
-                // ray keeps hitting the same spike, the latched check falls through to the final
-                // branch, which clears the latch, so the message goes out on every second check,
-                // about once a second.
+                // ray keeps hitting a spike, the latched check falls through to the final branch,
+                // which leaves the latch set, so the message goes out once per stay.
                 m_bSpikeAlreadySetted = true;
                 m_saArgment.Argments.Clear();
                 m_saArgment.AddArgment(m_rhRaycastHit.collider.name);
@@ -287,6 +286,7 @@ public class ProtagonistState : ISubjectObserver {
             }
             else
             {
+                if(m_rhRaycastHit.collider.tag != "spiketrap")
                 m_bSpikeAlreadySetted = false;
                 
                 if(m_bPuddleAlreadySetted)
@@ -554,7 +554,7 @@ public class ProtagonistState : ISubjectObserver {
                 m_mCurrentMaterial.SetFloat("_Outline", 0.002f);
 
 
-                m_bPerformPowerUpEnding = true;
+                m_bPerformPowerUpEnding = false;
                 m_cPowerUpTaken = GameplayStatus.GAMEPLAYMESSAGES.GPM_POWERUPSPEEDTAKEN;
 
                 float lChangeValue = float.Parse(iPlusArgments.Argments[1] as string);
@@ -587,13 +587,13 @@ public class ProtagonistState : ISubjectObserver {
                 m_mCurrentMaterial.SetFloat("_Outline", 0.002f);
 
 
-                m_bPerformPowerUpEnding = true;
+                m_bPerformPowerUpEnding = false;
                 m_cPowerUpTaken = GameplayStatus.GAMEPLAYMESSAGES.GPM_POWERUPSILENCETAKEN;
                 break;
             // Invisibility changes only the shader and the blink, not the state or the speed.
             case GameplayStatus.GAMEPLAYMESSAGES.GPM_POWERUPINVISIBILITYTAKEN:
                 m_mCurrentMaterial.shader = Shader.Find("Unlit/Transparent");
-                m_bPerformPowerUpEnding = true;
+                m_bPerformPowerUpEnding = false;
                 m_cPowerUpTaken = GameplayStatus.GAMEPLAYMESSAGES.GPM_POWERUPINVISIBILITYTAKEN;
                 break;
             case GameplayStatus.GAMEPLAYMESSAGES.GPM_POWERUPINVISIBILITYEND:

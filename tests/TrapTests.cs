@@ -2,7 +2,6 @@
 // the knight runs left to the border (x -13), up the way round to a lane's z, then right to its trap.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -55,7 +54,8 @@ public class TrapTests
 		List<string> lCycle = new List<string> { Spikes("SpikeTrapInterval1") };
 		for (int i = 0; i < 165; i++, g.Host.Frames(1))
 			if (lCycle.Last() != Spikes("SpikeTrapInterval1")) lCycle.Add(Spikes("SpikeTrapInterval1"));
-		Assert.Equal("off warning on warning", string.Join(" ", lCycle));
+		Assert.Equal("on warning off warning", string.Join(" ", lCycle));
+		Assert.Equal("(-3.9, 0.2, 26.5)", Pos("FlyPlane1").ToString()); // the turned platform went to FlyPoint1 (x -2), waited and comes back
 
 		ToLane(g, 9, -5.3f);
 		Until(g, () => Spikes("SpikeTrap1") == "warning", 0.6f);
@@ -73,7 +73,7 @@ public class TrapTests
 		ToLane(g, 19.5f, -7.7f);
 		Until(g, () => !Playing(), 15);
 		Assert.Equal("BombExplotion", GameObject.Find("AnimationFeedback").renderer.material.mainTexture.name);
-		Assert.True(Vector3.Distance(Pos("FlyingBomb1"), Pos("Protagonist")) < 2.3f);
+		Assert.InRange(Vector3.Distance(Pos("FlyingBomb1"), Pos("Protagonist")), 1.7f, 2); // caught on the edge of its radius, 2
 		DiesThenReplays(g, "GPM_SPIKEBOMBHITPLAYER", 3);
 
 		int n = g.Host.Output.Count;
@@ -91,6 +91,7 @@ public class TrapTests
 		g.StartLevel("TrapsLevel");
 		g.Play();
 		ToLane(g, 23, -6);
+		Assert.True(Pos("Protagonist").x > -8, "the trap button passed on the way (x -9) opens no door");
 		Assert.Equal(GameplayStatus.GAMEPLAYSTATUS.GMS_OPENDOORPRESENTATION, Status().CurrentState);
 		float fStartX = Pos("Main Camera").x;
 		string sTime = Label("TimerLabel");
@@ -113,9 +114,7 @@ public class TrapTests
 	public void SlotPowerUpsTakeEffectCountDownEndEmptyTheirSlotsAndTheLevelEndSavesThem()
 	{
 		using var g = new Game();
-		string sData = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "GameData.xml"));
-		File.WriteAllText(Path.Combine(g.DataPath, "GameData.xml"), sData.Replace("Slot3=\"0\"", "Slot3=\"3\""));
-		g.Restart();
+		g.RestartWithData("Slot3=\"0\"", "Slot3=\"3\"");
 		g.StartLevel("GuardsLevel");
 		g.Play();
 		HearProtagonistAIBehaviour cHear = GameObject.Find("Skeleton1").GetComponent<HearProtagonistAIBehaviour>();
@@ -130,9 +129,9 @@ public class TrapTests
 		g.Run("click PowerUpSlot1");
 		Assert.Equal("10", Label("PowerUpSlot1/CountDown"));
 		Assert.Equal(Color.yellow, Armour().Properties["_OutlineColor"]);
-		Until(g, () => Armour().shader.name == "Outlined/Diffuse", 0.5f);
 		Assert.InRange(Run10(), 2.6f, 2.8f);
-		g.Run("seconds 0.5", "click PowerUpSlot1");
+		Assert.Equal("Outlined/Diffuse", Armour().shader.name);
+		g.Run("seconds 0.7", "click PowerUpSlot1");
 		Assert.Equal("9", Label("PowerUpSlot1/CountDown"));
 		Assert.Single(g.Printed().Split('\n'), l => l.Contains("GPM_POWERUPSPEEDTAKEN"));
 
@@ -172,10 +171,14 @@ public class TrapTests
 		g.Run("touch 300 300", "frames 1", "touch 200 300", "frames 10", "untouch", "frames 1");
 		Assert.InRange(x - Pos("Protagonist").x, 2.6f, 2.8f);
 
-		Until(g, () => g.Printed().Contains("GPM_POWERUPABOUTTOEND"), 2);
-		HashSet<string> hShaders = new HashSet<string>();
-		for (int i = 0; i < 120 && !g.Printed().Contains("GPM_POWERUPSPEEDEND"); i++, g.Host.Frames(1)) hShaders.Add(Armour().shader.name);
-		Assert.Equal(new HashSet<string> { "Outlined/Diffuse", "Reflective/Specular" }, hShaders);
+		Func<string, HashSet<string>> ShadersUntil = iMessage =>
+		{
+			HashSet<string> hShaders = new HashSet<string>();
+			for (int i = 0; i < 120 && !g.Printed().Contains(iMessage); i++, g.Host.Frames(1)) hShaders.Add(Armour().shader.name);
+			return hShaders;
+		};
+		Assert.Equal(new HashSet<string> { "Outlined/Diffuse" }, ShadersUntil("GPM_POWERUPABOUTTOEND"));
+		Assert.Equal(new HashSet<string> { "Outlined/Diffuse", "Reflective/Specular" }, ShadersUntil("GPM_POWERUPSPEEDEND"));
 		Assert.Contains("GPM_POWERUPSPEEDEND", g.Printed());
 		g.Run("seconds 1");
 		Assert.Equal("Reflective/Specular", Armour().shader.name);

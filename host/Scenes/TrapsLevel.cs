@@ -1,11 +1,11 @@
 // The traps and the door of TrapsLevel, and the power-up pickups of BansheeLevel (layout: top of LevelScenes.cs).
 // TrapsLevel: one trap a lane of the free area, each reached from the way round (x -13) going +x:
 //   z 9    SpikeTrap1 (tag spiketrap, x -6..-4): stepped on, its warning, 2 s later its spikes;
-//   z 12.5 SpikeTrapInterval1 (x -6..-4): spikes off 2 s, warning 1 s, on 2 s, and again;
+//   z 12.5 SpikeTrapInterval1 (x -6..-4): spikes on 2 s, warning 1 s, off 2 s, warning 1 s, and again;
 //   z 16   Axe1 hung at (-5,3,16), its blade swinging across x -7.4..-2.6;
-//   z 19.5 FlyingBomb1 flying between x 6 and -7 (BombPoint1, BombPoint2), 1 s wait at each end;
-//   z 23   ActionButton1 at (-6,0,23), which opens Door1 at (4,1,23);
-//   z 26.5 FallPlane1 (tag fallplane), a pit x -7..-1, z 25..28, crossed by the platform FlyPlane1 (x -6..-1).
+//   z 19.5 FlyingBomb1 flying between x 6 and -7 (BombPoint1, BombPoint2), 1 s wait at each end, hitting within 2;
+//   z 23   ActionButton1 at (-6,0,23), which opens Door1 at (4,1,23), passing ActionButton2 at x -9, a trap button;
+//   z 26.5 FallPlane1 (tag fallplane), a pit x -7..-1, z 25..28, crossed by the platform FlyPlane1 (x -6..-1, turned 90 degrees).
 // BansheeLevel: PowerUpSpeed, PowerUpSilence, PowerUpInvisibility at x -7, z 16, 20, 24 (5 s each, by PowerUp).
 using UnityEngine;
 
@@ -16,7 +16,7 @@ public static partial class Scenes
 		Spikes("SpikeTrap1", 9, "spiketrap").AddComponent<SpikeTrapBehaviour>();
 		GameObject goInterval = Spikes("SpikeTrapInterval1", 12.5f, "Untagged");
 		goInterval.AddComponent<AudioSource>().clip = new AudioClip { name = "spikes" };
-		goInterval.AddComponent<SpikeTrapWithIntervalBehaviour>().m_bStartOff = true;
+		goInterval.AddComponent<SpikeTrapWithIntervalBehaviour>();
 
 		// la scure: il perno ruota attorno a z, la lama (ascia) pende 2 unità sotto
 		GameObject goAxe = Make("Axe1", null, -5, 3, 16);
@@ -30,6 +30,7 @@ public static partial class Scenes
 		goBomb.AddComponent<MeshRenderer>();
 		FlyingBombBehaviour cBomb = goBomb.AddComponent<FlyingBombBehaviour>();
 		cBomb.m_fSpeed = 2;
+		cBomb.m_fRadius = 2;
 		cBomb.m_aPath = new GameObject[] { Make("BombPoint1", null, -7, 1, 19.5f), Make("BombPoint2", null, 6, 1, 19.5f) };
 		cBomb.m_aPathTime = new float[] { 1, 1 };
 
@@ -41,12 +42,16 @@ public static partial class Scenes
 		goButton.AddComponent<MeshRenderer>();
 		Make("gradiente_pulsante_porta", goButton, 0, 0.1f, 0).AddComponent<MeshRenderer>();
 		goButton.AddComponent<ActionPointButton>().m_goDestinations = new GameObject[] { goDoor };
+		ActionPointButton cTrapButton = Make("ActionButton2", null, -9, 0, 23).AddComponent<ActionPointButton>();
+		cTrapButton.m_enActionTypeID = ActionPointButton.ACTIONBUTTONTYPE.ABT_ACTIVETRAP;
+		cTrapButton.m_goDestinations = new GameObject[0];
 
 		GameObject goPit = Make("FallPlane1", null, -4, 0.05f, 26.5f, "fallplane");
 		goPit.AddComponent<MeshRenderer>();
 		goPit.AddComponent<BoxCollider>().size = new Vector3(6, 0.1f, 3);
 		GameObject goPlatform = Make("FlyPlane1", null, -5, 0.15f, 26.5f);
 		goPlatform.AddComponent<MeshRenderer>();
+		goPlatform.transform.rotation = Quaternion.Euler(0, 90, 0);
 		goPlatform.AddComponent<BoxCollider>().size = new Vector3(2, 0.1f, 2);
 		FlyPlaneBehaviour cPlatform = goPlatform.AddComponent<FlyPlaneBehaviour>();
 		cPlatform.m_aPath = new GameObject[] { Make("FlyPoint1", null, -2, 0.15f, 26.5f), Make("FlyPoint2", null, -5, 0.15f, 26.5f) };
