@@ -278,9 +278,7 @@ public class MenuTests
 		{
 			string sPotion = "<POWERUP id=\"N\" Type=\"OT_POWERUP_USABLE\" TypeID=\"PPU_SPEEDUP\" Name=\"Quick potion\" Description=\"-\" Cost=\"50\" Unlocked=\"0\" SpriteName=\"powerup_speed\" Duration=\"7.5\" Power=\"25\" />";
 			string sAbility = "<POWERUP id=\"8\" Type=\"OT_POWERUP_PERMANENT\" TypeID=\"PPU_SILENCE\" Name=\"Soft soles\" Description=\"-\" Cost=\"300\" Unlocked=\"0\" SpriteName=\"ability_silence\" Duration=\"0\" Power=\"0\" SilentPerc=\"50\" />";
-			string sData = (Resources.Load("GameData") as TextAsset).text.Replace("</POWERUPS>", sPotion.Replace("\"N\"", "\"6\"") + sPotion.Replace("\"N\"", "\"7\"") + sAbility + "</POWERUPS>");
-			File.WriteAllText(Path.Combine(g.DataPath, "GameData.xml"), sData);
-			g.Restart();
+			g.RestartWithData("</POWERUPS>", sPotion.Replace("\"N\"", "\"6\"") + sPotion.Replace("\"N\"", "\"7\"") + sAbility + "</POWERUPS>");
 			ToShop(g);
 			Assert.Contains("Entry4/Label: \"Quick potion\"", g.Shown());
 			Assert.Equal(7.5f, ((PowerUpUsable)BuyableObjectsFactory.UsablePowerUps[3]).Duration);
