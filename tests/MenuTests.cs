@@ -1,6 +1,5 @@
 // The screens before a level, driven through the host as a player would (jobs 1-10 and 26 of DESIGN.md).
 using System.Globalization;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -135,13 +134,13 @@ public class MenuTests
 	public void LevelListInPagesOfNineWithLocksTrophiesAndDetails()
 	{
 		using var g = new Game();
+		g.RestartWithData("</LEVELS>", "<LEVEL Name=\"CryptLevel\" World=\"2\" Unlocked=\"1\" Cost=\"0\" BestTime=\"999999\" RupeeTaken=\"0\" RupeeInLevel=\"3\" EnemiesKilled=\"0\" EnemiesInLevel=\"2\" StealthThropy=\"0\" /></LEVELS>");
 		WorldGameLevelManager.InitWorldGameLevel();
 		GameLevelInfo cLevel = WorldGameLevelManager.GetWorldProperties(1).GetGameLevelAt(0);
 		cLevel.MyBestTimeInMilliseconds = 75.25f;
 		cLevel.NumberOfRupeeTaken = 3;
 		cLevel.StealthThropy = true;
 		WorldGameLevelManager.SaveLevelInformation(cLevel);
-		File.WriteAllText(Path.Combine(g.DataPath, "GameData.xml"), g.SavedData().Replace("</LEVELS>", "<LEVEL Name=\"CryptLevel\" World=\"2\" Unlocked=\"1\" Cost=\"0\" BestTime=\"999999\" RupeeTaken=\"0\" RupeeInLevel=\"3\" EnemiesKilled=\"0\" EnemiesInLevel=\"2\" StealthThropy=\"0\" /></LEVELS>"));
 		g.Restart();
 		ToLevels(g);
 		g.Run("click WorldButton");
