@@ -114,7 +114,7 @@ public class BansheeChasing : SubjectAIObjserver
 	{
 		switch(iGameplayMessage)
 		{
-		case global::GameplayStatus.GAMEPLAYMESSAGES.GPM_ENDALLARMPRESENTATION:
+		case GameplayStatus.GAMEPLAYMESSAGES.GPM_ENDALLARMPRESENTATION:
 			enabled = true;
 			break;
 		case GameplayStatus.GAMEPLAYMESSAGES.GPM_PLAYERHITENEMY:

@@ -119,7 +119,7 @@ public class Chasing : SubjectAIObjserver
 	{
 		switch(iGameplayMessage)
 		{
-		case global::GameplayStatus.GAMEPLAYMESSAGES.GPM_ENDALLARMPRESENTATION:
+		case GameplayStatus.GAMEPLAYMESSAGES.GPM_ENDALLARMPRESENTATION:
 			break;
 		case GameplayStatus.GAMEPLAYMESSAGES.GPM_PLAYERHITENEMY:
 			// Only the enemy named by the first argument stops.
@@ -212,7 +212,7 @@ public class Chasing : SubjectAIObjserver
 										 m_iMaskLayerToSearchPPoints,
 										 true ) )
 						{
-							m_aLocalOpenList.Add( goNowPPoints as GameObject );
+							m_aLocalOpenList.Add( goNowPPoints );
 						}
 					}
 				}
@@ -228,7 +228,7 @@ public class Chasing : SubjectAIObjserver
 						bIAmGoodGuy = true;
 						// Points are gathered across all open entries before choosing, so the
 						// choice below sees every visible one.
-						m_aLocalOpenListForShortestPath.Add( goNow as GameObject );
+						m_aLocalOpenListForShortestPath.Add( goNow );
 					}
 
 				}

@@ -197,13 +197,13 @@ public class WorldAndLevelSelectionGUIManager : MonoBehaviour
                 GameLevelInfo lLevelInfo = lWorldProperties.GetGameLevelAt(i);
 				NGUITools.SetActive (m_guiLevelsSlots [i - lStartingPoint], true);
 
-				((UILabel)m_guiLevelsSlots [i - lStartingPoint].transform.FindChild ("LevelNumberLabel").GetComponent<UILabel> ()).text = (i + 1).ToString ();
+				m_guiLevelsSlots [i - lStartingPoint].transform.FindChild ("LevelNumberLabel").GetComponent<UILabel> ().text = (i + 1).ToString ();
 				if (lLevelInfo.IsUnlocked) {
 
 					m_guiLevelsSlots [i - lStartingPoint].GetComponent<UISprite>().spriteName = "level";
 					m_guiLevelsSlots [i - lStartingPoint].GetComponent<UIButton>().normalSprite = "level";
 					
-					NGUITools.SetActive (((UILabel)m_guiLevelsSlots [i - lStartingPoint].transform.FindChild ("LevelNumberLabel").GetComponent<UILabel> ()).gameObject, true);
+					NGUITools.SetActive (m_guiLevelsSlots [i - lStartingPoint].transform.FindChild ("LevelNumberLabel").GetComponent<UILabel> ().gameObject, true);
 					NGUITools.SetActive (m_guiLevelsSlots [i - lStartingPoint].transform.FindChild ("RupeeThropy").gameObject, true);
 					NGUITools.SetActive (m_guiLevelsSlots [i - lStartingPoint].transform.FindChild ("KillThropy").gameObject, true);
 					NGUITools.SetActive (m_guiLevelsSlots [i - lStartingPoint].transform.FindChild ("StealthThropy").gameObject, true);
@@ -234,7 +234,7 @@ public class WorldAndLevelSelectionGUIManager : MonoBehaviour
 					m_guiLevelsSlots [i - lStartingPoint].GetComponent<UISprite>().spriteName = "level_locked";
 					m_guiLevelsSlots [i - lStartingPoint].GetComponent<UIButton>().normalSprite = "level_locked";
 					
-					NGUITools.SetActive (((UILabel)m_guiLevelsSlots [i - lStartingPoint].transform.FindChild ("LevelNumberLabel").GetComponent<UILabel> ()).gameObject, false);
+					NGUITools.SetActive (m_guiLevelsSlots [i - lStartingPoint].transform.FindChild ("LevelNumberLabel").GetComponent<UILabel> ().gameObject, false);
 					NGUITools.SetActive (m_guiLevelsSlots [i - lStartingPoint].transform.FindChild ("RupeeThropy").gameObject, false);
 					NGUITools.SetActive (m_guiLevelsSlots [i - lStartingPoint].transform.FindChild ("KillThropy").gameObject, false);
 					NGUITools.SetActive (m_guiLevelsSlots [i - lStartingPoint].transform.FindChild ("StealthThropy").gameObject, false);
