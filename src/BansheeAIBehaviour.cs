@@ -38,22 +38,22 @@ public class BansheeAIBehaviour : EnemyAIBehaviour
         {
             case EnemyAIBehaviour.ENEMY_STATE.ES_WALKING:
             {
-                GetComponent<Animation>().animation.CrossFade("idle_statico");
+                GetComponent<Animation>().CrossFade("idle_statico");
                 break;
             }
             case EnemyAIBehaviour.ENEMY_STATE.ES_SCREAM:
             {
-                GetComponent<Animation>().animation.CrossFade("idle_urlo");
+                GetComponent<Animation>().CrossFade("idle_urlo");
                 break;
             }
             case EnemyAIBehaviour.ENEMY_STATE.ES_ENEMYSTAY:
             {
-                GetComponent<Animation>().animation.CrossFade("idle_statico");
+                GetComponent<Animation>().CrossFade("idle_statico");
                 break;
             }
             case EnemyAIBehaviour.ENEMY_STATE.ES_CHASING:
             {
-                GetComponent<Animation>().animation.CrossFade("idle_statico");
+                GetComponent<Animation>().CrossFade("idle_statico");
                 break;
             }
             case EnemyAIBehaviour.ENEMY_STATE.ES_DEAD:

@@ -25,12 +25,12 @@ public class EyeCameraAIBehaviour : EnemyAIBehaviour
         {
             case EnemyAIBehaviour.ENEMY_STATE.ES_ENEMYSTAY:
             {
-                GetComponent<Animation>().animation.CrossFade("idle_volo");
+                GetComponent<Animation>().CrossFade("idle_volo");
                 break;
             }
             case EnemyAIBehaviour.ENEMY_STATE.ES_CHASING:
             {
-                GetComponent<Animation>().animation.CrossFade("idle_volo");
+                GetComponent<Animation>().CrossFade("idle_volo");
                 transform.LookAt(m_goProtagonist.transform.position);
                 break;
             }

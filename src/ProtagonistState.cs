@@ -307,28 +307,28 @@ public class ProtagonistState : ISubjectObserver {
         switch(CurrentState)
         {
             case PROTAGONIST_STATE.PS_RUN:
-                m_goProtagonistAn.GetComponent<Animation>().animation.CrossFade("run");
+                m_goProtagonistAn.GetComponent<Animation>().CrossFade("run");
                 break;
             case PROTAGONIST_STATE.PS_SNEAK:
-                m_goProtagonistAn.GetComponent<Animation>().animation.CrossFade("sneak");
+                m_goProtagonistAn.GetComponent<Animation>().CrossFade("sneak");
                 break;
             case PROTAGONIST_STATE.PS_WALK:
-                m_goProtagonistAn.GetComponent<Animation>().animation.CrossFade("walk");
+                m_goProtagonistAn.GetComponent<Animation>().CrossFade("walk");
                 break;
             case PROTAGONIST_STATE.PS_STAY:
-                m_goProtagonistAn.GetComponent<Animation>().animation.CrossFade("idle_statico");
+                m_goProtagonistAn.GetComponent<Animation>().CrossFade("idle_statico");
                 break;
             case PROTAGONIST_STATE.PS_ALLARM:
-                m_goProtagonistAn.GetComponent<Animation>().animation.CrossFade("fear");
+                m_goProtagonistAn.GetComponent<Animation>().CrossFade("fear");
                 break;
             case PROTAGONIST_STATE.PS_FEAR:
-                m_goProtagonistAn.GetComponent<Animation>().animation.CrossFade("fear");
+                m_goProtagonistAn.GetComponent<Animation>().CrossFade("fear");
                 break;
             case PROTAGONIST_STATE.PS_SCREAM:
-                m_goProtagonistAn.GetComponent<Animation>().animation.CrossFade("fear");
+                m_goProtagonistAn.GetComponent<Animation>().CrossFade("fear");
                 break;
             case PROTAGONIST_STATE.PS_ATTACK:
-                m_goProtagonistAn.GetComponent<Animation>().animation.CrossFade("attack");
+                m_goProtagonistAn.GetComponent<Animation>().CrossFade("attack");
                 // Sends the attack-over message once the deadline passes, then moves the deadline
                 // 999 seconds ahead so it is sent only once per attack.
                 if(Time.time > m_fAnimationTime)
@@ -344,7 +344,7 @@ public class ProtagonistState : ISubjectObserver {
                 GetComponent<AudioSource>().Stop();
                 
                 if(!m_bStopDeadAnimation)
-                    m_goProtagonistAn.GetComponent<Animation>().animation.CrossFade("idle_morte");
+                    m_goProtagonistAn.GetComponent<Animation>().CrossFade("idle_morte");
                 
                 if(Time.time > m_fDeadAnimationCurrent)
                     m_bStopDeadAnimation = true;

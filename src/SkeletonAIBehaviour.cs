@@ -83,11 +83,11 @@ public class SkeletonAIBehaviour : EnemyAIBehaviour
                     GetComponent<AudioSource>().clip = m_acWalkingSound;
                     GetComponent<AudioSource>().Play();
                 }
-                GetComponent<Animation>().animation.CrossFade(m_sWalkIDAn);
+                GetComponent<Animation>().CrossFade(m_sWalkIDAn);
                 break;
             case ENEMY_STATE.ES_ENEMYSTAY:
                     m_bWalkingSoundAlreadyPlay = false;
-                GetComponent<Animation>().animation.CrossFade(m_sIdleIDAn);
+                GetComponent<Animation>().CrossFade(m_sIdleIDAn);
                 GetComponent<AudioSource>().Stop();
                 break;
             case ENEMY_STATE.ES_CHASING:
@@ -98,18 +98,18 @@ public class SkeletonAIBehaviour : EnemyAIBehaviour
                     GetComponent<AudioSource>().clip = m_acRunningSound;
                     GetComponent<AudioSource>().Play();
                 }
-                GetComponent<Animation>().animation.CrossFade(m_sRunIDAn);
+                GetComponent<Animation>().CrossFade(m_sRunIDAn);
                 break;
             case ENEMY_STATE.ES_SLEEP:
 				m_bWalkingSoundAlreadyPlay = false;
-				GetComponent<Animation>().animation.CrossFade(m_sIdleIDAn);
+				GetComponent<Animation>().CrossFade(m_sIdleIDAn);
 				GetComponent<AudioSource>().Stop();
                 break;
             case ENEMY_STATE.ES_DEAD:
                 if (!m_bIsDead)
                 {
                     GetComponent<AudioSource>().Stop();
-					GetComponent<Animation>().animation.CrossFade(m_sDieIDAn);
+					GetComponent<Animation>().CrossFade(m_sDieIDAn);
                     PerformDeadAnimation();
                 }
                 break;
@@ -138,7 +138,7 @@ public class SkeletonAIBehaviour : EnemyAIBehaviour
         {
             m_bIsDead = true;
 
-            GetComponent<Animation>().animation.Stop();
+            GetComponent<Animation>().Stop();
             StateArgment aArgment = new StateArgment();
             aArgment.AddArgment(this.name);
             m_cGameplayStatus.SendGameplayMessage(GameplayStatus.GAMEPLAYMESSAGES.GPM_ENEMYDEADANIMATION_END, aArgment);
