@@ -136,8 +136,6 @@ public class BansheeChasing : SubjectAIObjserver
 
 	private void SetNextPositionToReach()
 	{
-		Vector3 vPositionTransform = transform.position;
-		vPositionTransform.y = 2.1f;
 		m_vPositionToReach = m_goTarget.transform.position;
 		// y is zeroed so the enemy moves and turns only on the horizontal plane.
 		m_vDirectionToLook = m_vPositionToReach - transform.position;

@@ -165,8 +165,6 @@ public class SkeletonAIBehaviour : EnemyAIBehaviour
                     }
                     if (GetComponent<EnemyAIBehaviour>().m_bIsSleeping)
                     {
-                        StateArgment a = new StateArgment();
-                        a.AddArgment(this.name);
                         GetComponent<BalloonFeedbackBehaviour>().ActivateSleepBalloon();
 
                     }

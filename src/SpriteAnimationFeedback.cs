@@ -193,8 +193,7 @@ public class SpriteAnimationFeedback: ISubjectObserver {
 	
 	private void SetAndPlayAnimation(TEXTUREID iTextureID, Vector3 iOrigin) {
 		
-		Vector3 vPosAux = iOrigin;
-		Vector3 vDir = vPosAux - Camera.main.transform.position;
+		Vector3 vDir = iOrigin - Camera.main.transform.position;
 		vDir.Normalize();
 		m_vPosition = Camera.main.transform.position + vDir*m_fDistFromCam;
 		transform.position = m_vPosition;
