@@ -13,7 +13,7 @@ public class AxeOscillationBehaviour : ISubjectObserver {
 	private float m_fMinPoint;
 	private float m_fNextTime;
 	
-	private bool m_vClockWise;
+	private bool m_bClockWise;
 	private bool m_bActive;
 	
 	private Vector3 m_vRotationVec = new Vector3(0.0f, 0.0f, 1.0f);
@@ -46,7 +46,7 @@ public class AxeOscillationBehaviour : ISubjectObserver {
 		
 		if (m_bInverted)
 		{
-			m_vClockWise = true;
+			m_bClockWise = true;
 		}
 	}
 	
@@ -60,7 +60,7 @@ public class AxeOscillationBehaviour : ISubjectObserver {
 	{
 		if (m_bActive && Time.time > m_fNextTime)
 		{			
-			if (!m_vClockWise)
+			if (!m_bClockWise)
 			{
 				m_vRotationVec.z = Mathf.Lerp(m_vRotationVec.z, m_fMaxPoint, Time.deltaTime * m_fSpeed);
 			}
@@ -69,13 +69,13 @@ public class AxeOscillationBehaviour : ISubjectObserver {
 				m_vRotationVec.z = Mathf.Lerp(m_vRotationVec.z, m_fMinPoint, Time.deltaTime * m_fSpeed);
 			}
 			
-			if (!m_vClockWise && m_vRotationVec.z > 40.0f)
+			if (!m_bClockWise && m_vRotationVec.z > 40.0f)
 			{
-				m_vClockWise = true;
+				m_bClockWise = true;
 			}
-			else if (m_vClockWise && m_vRotationVec.z < -40.0f)
+			else if (m_bClockWise && m_vRotationVec.z < -40.0f)
 			{
-				m_vClockWise = false;
+				m_bClockWise = false;
 			}
 			
 			m_qRotation.eulerAngles = m_vRotationVec;

@@ -16,7 +16,7 @@ public class GameplayStatus : MonoBehaviour
 	private string m_sLevelID;
 	private bool m_bIsGameStarted = true;
 	private float m_fLevelTime;
-	private float m_sTimePassed;
+	private float m_fTimePassed;
     private bool m_bStillStealth = true;
     private GameLevelInfo m_cGameLevelInfo;
     private int m_iRupeeTaken = 0;
@@ -52,7 +52,7 @@ public class GameplayStatus : MonoBehaviour
 	
 	public float TimePassed
 	{
-		get{ return this.m_sTimePassed; }
+		get{ return this.m_fTimePassed; }
 	}
     public GameLevelInfo CurrentGameLevelInfo
     {
@@ -504,7 +504,7 @@ public class GameplayStatus : MonoBehaviour
     private void PerformLevelCompleted()
     {
         m_tcmCountManager.Stop();
-        m_sTimePassed = m_guiTimer.GetTimePassed();
+        m_fTimePassed = m_guiTimer.GetTimePassed();
     }
 	
 	private IGameState GetGameState(GAMEPLAYSTATUS gsGameStateID)

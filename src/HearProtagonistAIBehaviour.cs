@@ -6,7 +6,7 @@ public class HearProtagonistAIBehaviour : SubjectAIObjserver {
     public float m_fPuddleRange = 20.0f;
     private float m_fOriginalRange;
     private GameObject m_goProtagonist;
-    private ProtagonistState m_goProtagonistState;
+    private ProtagonistState m_cProtagonistState;
     private GameplayStatus m_cGameplayStatus;
     private EnemyAIBehaviour m_cEnemyAIBehaviour;
     private StateArgment m_saStateArgment;
@@ -19,7 +19,7 @@ public class HearProtagonistAIBehaviour : SubjectAIObjserver {
     {
         Register();
         m_goProtagonist = GameObject.Find("Protagonist");
-        m_goProtagonistState = m_goProtagonist.GetComponent<ProtagonistState>();
+        m_cProtagonistState = m_goProtagonist.GetComponent<ProtagonistState>();
         m_cGameplayStatus = GameObject.Find("Level").GetComponent<GameplayStatus>();
         m_cEnemyAIBehaviour = GetComponent<EnemyAIBehaviour>();
         m_saStateArgment = new StateArgment();
@@ -34,7 +34,7 @@ public class HearProtagonistAIBehaviour : SubjectAIObjserver {
 			m_fNextTime = Time.time + m_fTimeInterval;
 	        if (!this.m_bAlreadyActived && this.m_cEnemyAIBehaviour.EnemyState != EnemyAIBehaviour.ENEMY_STATE.ES_DEAD)
 	        {
-	            if (m_goProtagonistState.CurrentState == ProtagonistState.PROTAGONIST_STATE.PS_RUN)
+	            if (m_cProtagonistState.CurrentState == ProtagonistState.PROTAGONIST_STATE.PS_RUN)
 	            {
 	                float distance = (this.transform.position - m_goProtagonist.transform.position).sqrMagnitude;
 	                if (distance < m_fRange)

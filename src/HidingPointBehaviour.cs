@@ -27,9 +27,9 @@ public class HidingPointBehaviour : MonoBehaviour
 		
 		if (!m_bIsAlSettedIn)
 		{
-			float iDist = (transform.position - m_goProtagonist.transform.position).sqrMagnitude;
+			float fDist = (transform.position - m_goProtagonist.transform.position).sqrMagnitude;
 
-			if (iDist < m_fRange) 
+			if (fDist < m_fRange) 
 			{
 				m_goProtagonist.transform.Find("PALADINO").transform.Find("paladino").renderer.materials[1].color = m_cColorIn;
 				m_bIsAlSettedIn = true;
@@ -38,9 +38,9 @@ public class HidingPointBehaviour : MonoBehaviour
 		}
 		else if (!m_bIsAlSettedOut)
 		{
-			float iDist = (transform.position - m_goProtagonist.transform.position).sqrMagnitude;
+			float fDist = (transform.position - m_goProtagonist.transform.position).sqrMagnitude;
 
-			if (iDist > m_fRange) 
+			if (fDist > m_fRange) 
 			{
 				m_goProtagonist.transform.Find("PALADINO").transform.Find("paladino").renderer.materials[1].color = m_cColorOut;
 				m_bIsAlSettedOut = true;

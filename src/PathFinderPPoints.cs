@@ -89,15 +89,15 @@ public class PathFinderPPoints
 			//Se l'ho trovato cerco il migliore altrimenti continuo a spostarmi.
 			if (found)
 			{
-				float yay = 10000;
+				float winnerDistance = 10000;
 				foreach (GameObject target in m_aLocalOpenListForShortestPath)
 				{
 					Vector3 res = v - target.transform.position;
-					float m_fdistance = res.sqrMagnitude;
-					if (m_fdistance < yay)
+					float squareDistance = res.sqrMagnitude;
+					if (squareDistance < winnerDistance)
 					{
 						m_goPivot = target;
-						yay = m_fdistance;
+						winnerDistance = squareDistance;
 					}
 				}
 				m_vPositionToReach = m_goPivot.transform.position;
@@ -106,17 +106,17 @@ public class PathFinderPPoints
 			}
 			else
 			{
-				float yup = 10000;
+				float winnerDistance = 10000;
 				foreach (GameObject target in m_aLocalOpenList)
 				{
 					if (!m_aLocalPivotOpenList.Contains(target))
 					{
 						Vector3 res = v - target.transform.position;
-						float m_fdistance = res.sqrMagnitude;
-						if (m_fdistance < yup)
+						float squareDistance = res.sqrMagnitude;
+						if (squareDistance < winnerDistance)
 						{
 							m_goPivot = target;
-							yup = m_fdistance;
+							winnerDistance = squareDistance;
 						}
 					}
 				}

@@ -30,7 +30,7 @@ public class SpriteAnimationFeedback: ISubjectObserver {
 	private float m_fSegmentTile;
 	private int	m_iFrameCount;
 
-	private float m_iFrameNumber = 1.0f;
+	private float m_fFrameNumber = 1.0f;
 	private float m_fDistFromCam = 10.0f;
 	private Vector2 m_vTextureOffset = new Vector2(0.05f, 0.0f);	
 	private Vector2 m_vTextureTiling = new Vector2(0.0666f,1.0f);
@@ -66,7 +66,7 @@ public class SpriteAnimationFeedback: ISubjectObserver {
 				transform.position = m_vPosition;
 			}
 			
-			if (m_iFrameCount >= m_iFrameNumber)
+			if (m_iFrameCount >= m_fFrameNumber)
 			{
 				m_bPlay = false;
 				m_iFrameCount = 0;
@@ -105,8 +105,8 @@ public class SpriteAnimationFeedback: ISubjectObserver {
 			m_fNextTime = Time.time + m_fTimeInterval;
 			transform.localScale =  m_vOriginalScale;
 			m_fDistFromCam = 5.0f;
-			m_iFrameNumber = 15f;
-			m_fSegmentTile = 1.0f/m_iFrameNumber;
+			m_fFrameNumber = 15f;
+			m_fSegmentTile = 1.0f/m_fFrameNumber;
 			m_iFrameCount = 0;
 			m_vTextureOffset.x = 0.05f;
 			m_fOffset = 0.0f;
@@ -122,14 +122,14 @@ public class SpriteAnimationFeedback: ISubjectObserver {
 		
 		case GameplayStatus.GAMEPLAYMESSAGES.GPM_ENEMYDEADANIMATION_END:
 			
-			Vector3 vsPosAux = GameObject.Find(iPlusArgments.Argments[0] as string).gameObject.transform.position;
+			Vector3 vPosAux1 = GameObject.Find(iPlusArgments.Argments[0] as string).gameObject.transform.position;
 			
 			m_fNextTime = Time.time + m_fTimeInterval;
 			transform.localScale =  m_vOriginalScale;
 			transform.localScale *= 0.4f;
 			m_fDistFromCam = 5.0f;
-			m_iFrameNumber = 15f;
-			m_fSegmentTile = 1.0f/m_iFrameNumber;
+			m_fFrameNumber = 15f;
+			m_fSegmentTile = 1.0f/m_fFrameNumber;
 			m_iFrameCount = 0;
 			m_vTextureOffset.x = 0.05f;
 			m_fOffset = 0.0f;
@@ -139,7 +139,7 @@ public class SpriteAnimationFeedback: ISubjectObserver {
 			m_bFollowPlayer = false;		
 			renderer.material.mainTextureScale = m_vTextureTiling;
 			
-			SetAndPlayAnimation(TEXTUREID.TID_KNIGHTDEAD, vsPosAux);					
+			SetAndPlayAnimation(TEXTUREID.TID_KNIGHTDEAD, vPosAux1);					
 		break;
 
 		case GameplayStatus.GAMEPLAYMESSAGES.GPM_RUPIETAKEN:
@@ -150,8 +150,8 @@ public class SpriteAnimationFeedback: ISubjectObserver {
 			transform.localScale =  m_vOriginalScale;
 			transform.localScale *= 0.5f;
 			m_fDistFromCam = 10.0f;
-			m_iFrameNumber = 15f;
-			m_fSegmentTile = 1.0f/m_iFrameNumber;
+			m_fFrameNumber = 15f;
+			m_fSegmentTile = 1.0f/m_fFrameNumber;
 			m_iFrameCount = 0;
 			m_vTextureOffset.x = 0.05f;
 			m_fOffset = 0.0f;
@@ -166,14 +166,14 @@ public class SpriteAnimationFeedback: ISubjectObserver {
 			
 		case GameplayStatus.GAMEPLAYMESSAGES.GPM_PLAYERHITENEMY:
 			
-			Vector3 iPosAux3 = GameObject.Find(iPlusArgments.Argments[0] as string).gameObject.transform.position;
+			Vector3 vPosAux3 = GameObject.Find(iPlusArgments.Argments[0] as string).gameObject.transform.position;
 			
 			m_fNextTime = Time.time + m_fTimeInterval;
 			transform.localScale =  m_vOriginalScale;
 			transform.localScale *= 0.2f;
 			m_fDistFromCam = 3.0f;
-			m_iFrameNumber = 10f;
-			m_fSegmentTile = 1.0f/m_iFrameNumber;
+			m_fFrameNumber = 10f;
+			m_fSegmentTile = 1.0f/m_fFrameNumber;
 			m_iFrameCount = 0;
 			m_vTextureOffset.x = 0.1f;
 			m_fOffset = 0.0f;
@@ -183,7 +183,7 @@ public class SpriteAnimationFeedback: ISubjectObserver {
 			m_bFollowPlayer = false;		
 			renderer.material.mainTextureScale = m_vTextureTiling;
 			
-			SetAndPlayAnimation(TEXTUREID.TID_PLAYERHITENEMY, iPosAux3);					
+			SetAndPlayAnimation(TEXTUREID.TID_PLAYERHITENEMY, vPosAux3);					
 		break;
 			
 		case GameplayStatus.GAMEPLAYMESSAGES.GPM_POWERUPSPEEDTAKEN:
