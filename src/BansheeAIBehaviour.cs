@@ -77,7 +77,7 @@ public class BansheeAIBehaviour : EnemyAIBehaviour
             transform.localScale *= 0.95f;
         }
     }
-    public override void SendStateMessage(GameplayStatus.GAMEPLAYMESSAGES iGameplayMessage, GameplayStatus.GAMEPLAYSTATUS iMessage, StateArgment iPlusArgments)
+    public override void SendStateMessage(GameplayStatus.GAMEPLAYMESSAGES iGameplayMessage, GameplayStatus.GAMEPLAYSTATUS iStatus, StateArgment iPlusArgments)
     {
         if(EnemyState != ENEMY_STATE.ES_DEAD)
         {
@@ -141,6 +141,6 @@ public class BansheeAIBehaviour : EnemyAIBehaviour
                 }
             }
         }
-        base.SendStateMessage(iGameplayMessage,iMessage,iPlusArgments);
+        base.SendStateMessage(iGameplayMessage,iStatus,iPlusArgments);
     }
 }

@@ -277,11 +277,11 @@ public class ConeDetection : SubjectAIObjserver
         int l_iVertIndex = 0;
         for(int l_iVertIndices = 0; l_iVertIndices < m_iConeVisibilityPrecision+1; ++l_iVertIndices)
         {
-            float l_fNewRotZ = l_vStartDirection.x * Mathf.Cos(m_fCurrentRadians) - l_vStartDirection.z * Mathf.Sin(m_fCurrentRadians);
-            float l_fNewRotX = l_vStartDirection.x * Mathf.Sin(m_fCurrentRadians) + l_vStartDirection.z * Mathf.Cos(m_fCurrentRadians);
+            float l_fNewRotX = l_vStartDirection.x * Mathf.Cos(m_fCurrentRadians) - l_vStartDirection.z * Mathf.Sin(m_fCurrentRadians);
+            float l_fNewRotZ = l_vStartDirection.x * Mathf.Sin(m_fCurrentRadians) + l_vStartDirection.z * Mathf.Cos(m_fCurrentRadians);
 
-            l_vDirection.x = l_fNewRotZ;
-            l_vDirection.z = l_fNewRotX;
+            l_vDirection.x = l_fNewRotX;
+            l_vDirection.z = l_fNewRotZ;
 
             m_fCurrentRadians += m_fSpan;
             float l_fCurrentLength = m_ConeLenght;

@@ -74,7 +74,7 @@ public class DoorOpenGameState : IGameState {
 			return;
 		}
 		
-		float fDistance, fDoorDistance, fActionButDist;
+		float fDistance, fDoorDistance, fCameraDistance;
 		
 		foreach(GameObject goDoor in m_aGameObjects)			
 		{
@@ -123,9 +123,9 @@ public class DoorOpenGameState : IGameState {
 			        m_vCurrentCameraPosition.z = Mathf.Lerp(m_cMainCamera.transform.position.z, m_vStartingCameraPosition.z, Time.deltaTime * 2.0f);
 					m_cMainCamera.transform.position = m_vCurrentCameraPosition;
 				
-					fActionButDist = Mathf.Sqrt((m_vCurrentCameraPosition.x - m_vStartingCameraPosition.x) * (m_vCurrentCameraPosition.x - m_vStartingCameraPosition.x) + 
+					fCameraDistance = Mathf.Sqrt((m_vCurrentCameraPosition.x - m_vStartingCameraPosition.x) * (m_vCurrentCameraPosition.x - m_vStartingCameraPosition.x) + 
 												(m_vCurrentCameraPosition.z - m_vStartingCameraPosition.z) * (m_vCurrentCameraPosition.z - m_vStartingCameraPosition.z));
-					if(fActionButDist < 0.05f)
+					if(fCameraDistance < 0.05f)
 					{
 						m_state = State.ENDING;
 					}

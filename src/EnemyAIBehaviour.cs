@@ -76,7 +76,7 @@ public class EnemyAIBehaviour: ISubjectObserver
         m_aAISubjects.Add(iSubject);
     }
 
-    public override void SendStateMessage(GameplayStatus.GAMEPLAYMESSAGES iGameplayMessage, GameplayStatus.GAMEPLAYSTATUS iMessage,StateArgment iPlusArgments)
+    public override void SendStateMessage(GameplayStatus.GAMEPLAYMESSAGES iGameplayMessage, GameplayStatus.GAMEPLAYSTATUS iStatus,StateArgment iPlusArgments)
     {
         foreach (SubjectAIObjserver l_cSubject in m_aAISubjects) 
         {

@@ -147,7 +147,7 @@ public class SkeletonAIBehaviour : EnemyAIBehaviour
             UnRegister();
         }
     }
-    public override void SendStateMessage(GameplayStatus.GAMEPLAYMESSAGES iGameplayMessage, GameplayStatus.GAMEPLAYSTATUS iMessage, StateArgment iPlusArgments)
+    public override void SendStateMessage(GameplayStatus.GAMEPLAYMESSAGES iGameplayMessage, GameplayStatus.GAMEPLAYSTATUS iStatus, StateArgment iPlusArgments)
     {
 
         if (EnemyState != ENEMY_STATE.ES_DEAD && EnemyState != ENEMY_STATE.ES_DEAD_EXPLOTION)
@@ -253,7 +253,7 @@ public class SkeletonAIBehaviour : EnemyAIBehaviour
             }
         }
 
-        base.SendStateMessage(iGameplayMessage, iMessage, iPlusArgments);
+        base.SendStateMessage(iGameplayMessage, iStatus, iPlusArgments);
     }
 
 
