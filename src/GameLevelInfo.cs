@@ -5,7 +5,7 @@ public class GameLevelInfo
 	private string m_sLevelName;	
 	private WorldGameLevelManager.COWARDKNIGHTWORLD m_enWorldID;
 	private int m_iMyHighScore;
-    private float m_fMyBestTimeInMilliseconds;
+    private float m_fMyBestTimeInSeconds;
 	private string m_sMyBestTime;
     private bool m_bIsNewRecord;
     private int m_iNumberOfEnemiesKilled;
@@ -45,25 +45,25 @@ public class GameLevelInfo
 		}
 	}
 
-	public float MyBestTimeInMilliseconds {
+	public float MyBestTimeInSeconds {
 		get {
-			return this.m_fMyBestTimeInMilliseconds;
+			return this.m_fMyBestTimeInSeconds;
 		}
 		set {
-			m_fMyBestTimeInMilliseconds = value;
+			m_fMyBestTimeInSeconds = value;
 		}
 	}
 	
 	public string MyBestTime {
         get {
 			string sResult;
-			if(MyBestTimeInMilliseconds == 999999)
+			if(MyBestTimeInSeconds == 999999)
 			{
 				sResult = "--:--:--";
 			}
             else
 			{
-				System.TimeSpan time = System.TimeSpan.FromMilliseconds(MyBestTimeInMilliseconds*1000);
+				System.TimeSpan time = System.TimeSpan.FromMilliseconds(MyBestTimeInSeconds*1000);
 			
 				string tmpMin, tmpSec, tmpMs;
 				
@@ -84,7 +84,7 @@ public class GameLevelInfo
         set {
             m_sMyBestTime = value;
             string[] aParts = value.Split(':');
-            MyBestTimeInMilliseconds = (value == "--:--:--") ? 999999 : int.Parse(aParts[0]) * 60 + int.Parse(aParts[1]) + int.Parse(aParts[2]) / 1000.0f;
+            MyBestTimeInSeconds = (value == "--:--:--") ? 999999 : int.Parse(aParts[0]) * 60 + int.Parse(aParts[1]) + int.Parse(aParts[2]) / 1000.0f;
         }
     }
 	

@@ -36,14 +36,14 @@ public class StatisticOutroLevelGameState : IGameState
 			cLevelInfo.NumberOfEnemiesKilled = currentEnemiesRecord;
 		}
 		// Update my best time
-		float lastRecordMS = cLevelInfo.MyBestTimeInMilliseconds;
-		float currentRecordMS = m_cGameplayStatus.TimePassed;
+		float lastTimeRecord = cLevelInfo.MyBestTimeInSeconds;
+		float currentTimeRecord = m_cGameplayStatus.TimePassed;
 		bool isANewRecord = false;
 		string tmpTime = m_cGameplayStatus.CurrentTimeInString;
-		if( currentRecordMS <= lastRecordMS )
+		if( currentTimeRecord <= lastTimeRecord )
 		{
 			isANewRecord = true;
-			cLevelInfo.MyBestTimeInMilliseconds = currentRecordMS;
+			cLevelInfo.MyBestTimeInSeconds = currentTimeRecord;
 			cLevelInfo.IsNewRecord = true;
 		}
 		int iLastCoinsValue = UserPropertiesManager.Coins;

@@ -43,7 +43,7 @@ public class WorldGameLevelManager
 			cLevelInfo.WorldID = (COWARDKNIGHTWORLD)int.Parse(xnLevel.Attributes["World"].Value);
 			cLevelInfo.IsUnlocked = xnLevel.Attributes["Unlocked"].Value == "1";
 			cLevelInfo.CostInCoins = int.Parse(xnLevel.Attributes["Cost"].Value);
-			cLevelInfo.MyBestTimeInMilliseconds = float.Parse(xnLevel.Attributes["BestTime"].Value, CultureInfo.InvariantCulture);
+			cLevelInfo.MyBestTimeInSeconds = float.Parse(xnLevel.Attributes["BestTime"].Value, CultureInfo.InvariantCulture);
 			cLevelInfo.NumberOfRupeeTaken = int.Parse(xnLevel.Attributes["RupeeTaken"].Value);
 			cLevelInfo.NumberOfRupeeIntoLevel = int.Parse(xnLevel.Attributes["RupeeInLevel"].Value);
 			cLevelInfo.NumberOfEnemiesKilled = int.Parse(xnLevel.Attributes["EnemiesKilled"].Value);
@@ -82,7 +82,7 @@ public class WorldGameLevelManager
 	{
 		XmlNode xnLevel = (XmlNode)m_htLevelNodes[iLevelInfo];
 		xnLevel.Attributes["Unlocked"].Value = iLevelInfo.IsUnlocked ? "1" : "0";
-		xnLevel.Attributes["BestTime"].Value = iLevelInfo.MyBestTimeInMilliseconds.ToString(CultureInfo.InvariantCulture);
+		xnLevel.Attributes["BestTime"].Value = iLevelInfo.MyBestTimeInSeconds.ToString(CultureInfo.InvariantCulture);
 		xnLevel.Attributes["RupeeTaken"].Value = iLevelInfo.NumberOfRupeeTaken.ToString();
 		xnLevel.Attributes["EnemiesKilled"].Value = iLevelInfo.NumberOfEnemiesKilled.ToString();
 		xnLevel.Attributes["StealthThropy"].Value = iLevelInfo.StealthThropy ? "1" : "0";

@@ -15,9 +15,9 @@ public class DataTests
 	public void BestTimeShowsMinutesSecondsMillisecondsOrNoRecord()
 	{
 		GameLevelInfo lInfo = new GameLevelInfo();
-		lInfo.MyBestTimeInMilliseconds = 999999;
+		lInfo.MyBestTimeInSeconds = 999999;
 		Assert.Equal("--:--:--", lInfo.MyBestTime);
-		lInfo.MyBestTimeInMilliseconds = 75.25f;
+		lInfo.MyBestTimeInSeconds = 75.25f;
 		Assert.Equal("01:15:250", lInfo.MyBestTime);
 	}
 
@@ -34,7 +34,7 @@ public class DataTests
 		BuyableObjectsFactory.Slot1.SetEmpty();
 		BuyableObjectsFactory.SavePowerUpSlotOnFile();
 		GameLevelInfo lLevel = WorldGameLevelManager.GetWorldProperties(1).GetGameLevelAt(0);
-		lLevel.MyBestTimeInMilliseconds = 42.5f;
+		lLevel.MyBestTimeInSeconds = 42.5f;
 		lLevel.NumberOfRupeeTaken = 2;
 		lLevel.StealthThropy = true;
 		WorldGameLevelManager.SaveLevelInformation(lLevel);

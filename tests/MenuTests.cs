@@ -137,7 +137,7 @@ public class MenuTests
 		g.RestartWithData("</LEVELS>", "<LEVEL Name=\"CryptLevel\" World=\"2\" Unlocked=\"1\" Cost=\"0\" BestTime=\"999999\" RupeeTaken=\"0\" RupeeInLevel=\"3\" EnemiesKilled=\"0\" EnemiesInLevel=\"2\" StealthThropy=\"0\" /></LEVELS>");
 		WorldGameLevelManager.InitWorldGameLevel();
 		GameLevelInfo cLevel = WorldGameLevelManager.GetWorldProperties(1).GetGameLevelAt(0);
-		cLevel.MyBestTimeInMilliseconds = 75.25f;
+		cLevel.MyBestTimeInSeconds = 75.25f;
 		cLevel.NumberOfRupeeTaken = 3;
 		cLevel.StealthThropy = true;
 		WorldGameLevelManager.SaveLevelInformation(cLevel);
