@@ -1,4 +1,4 @@
-// Guards and other enemies (jobs 14-17 of DESIGN.md), played through the host: the knight is moved with the touch stick
+// Guards and other enemies, played through the host: the knight is moved with the touch stick
 // (a touch anchors it at (300,300); 130 px runs, 50 px sneaks), the attack is a touch on the right quarter.
 // Layout: host/Scenes/GuardsLevel.cs.
 using System.Linq;

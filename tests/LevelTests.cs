@@ -1,4 +1,4 @@
-// Playing a level through the host (jobs 11-13 and 21-26 of DESIGN.md), on the layout of host/Scenes/LevelScenes.cs:
+// Playing a level through the host, on the layout of host/Scenes/LevelScenes.cs:
 // the knight starts at (0,0,0) after the fly-over, the inner wall is at z 6, the way round and the coins are at x -11.5.
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-// The screens before a level, driven through the host as a player would (jobs 1-10 and 26 of DESIGN.md).
+// The screens before a level, driven through the host as a player would.
 using System.Globalization;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Traps, door and power-ups through the host (jobs 18-20 of DESIGN.md), on the lanes of host/Scenes/TrapsLevel.cs:
+// Traps, door and power-ups through the host, on the lanes of host/Scenes/TrapsLevel.cs:
 // the knight runs left to the border (x -13), up the way round to a lane's z, then right to its trap.
 using System;
 using System.Collections.Generic;
