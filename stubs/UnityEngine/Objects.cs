@@ -131,7 +131,6 @@ namespace UnityEngine
 		public Renderer renderer { get { return m_goOwner.renderer; } }
 		public Collider collider { get { return m_goOwner.collider; } }
 		public Camera camera { get { return m_goOwner.camera; } }
-		public Animation animation { get { return m_goOwner.animation; } }
 		public AudioSource audio { get { return m_goOwner.audio; } }
 		public ParticleSystem particleSystem { get { return m_goOwner.particleSystem; } }
 	}
